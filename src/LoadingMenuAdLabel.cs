@@ -1,0 +1,29 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class LoadingMenuAdLabel : MonoBehaviour
+{
+
+		public Text AdText;
+		public GameObject labelBG;
+		
+		// Use this for initialization
+		void Start ()
+		{
+				// The purchase notice and its background show only while ads are not ignored.
+				if (UserPrefs.isIgnoreAds) {
+						labelBG.SetActive (false);
+						AdText.text = string.Empty;
+				} else {
+						labelBG.SetActive (true);
+						AdText.text = "Any Purchase will remove ads";
+				}
+		
+		}
+	
+		// Update is called once per frame
+		void Update ()
+		{
+	
+		}
+}
