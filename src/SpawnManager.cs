@@ -104,7 +104,7 @@ public class SpawnManager : MonoBehaviour
 						spawn = (GameObject)Instantiate (wolf, animal.animalPosition, Quaternion.Euler (Vector3.zero));
 				} else if (animal.animalID == 10) {
 						spawn = (GameObject)Instantiate (hare, animal.animalPosition, Quaternion.Euler (Vector3.zero));
-				} else if (animal.animalID == 10) {
+				} else if (animal.animalID == 11) {
 						spawn = (GameObject)Instantiate (rhino, animal.animalPosition, Quaternion.Euler (Vector3.zero));
 				} else if (animal.animalID == 12) {
 						spawn = (GameObject)Instantiate (elephant, animal.animalPosition, Quaternion.Euler (Vector3.zero));

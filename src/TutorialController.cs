@@ -9,7 +9,7 @@ public class TutorialController : MonoBehaviour {
 			Destroy (this.gameObject);
 			return;
 		} else {
-			if(GameObject.FindWithTag("DayNightManager").GetComponent<DayNightController>().currentPhase == DayNightController.Phase.Night) //day night disable
+			if(GameObject.FindWithTag("DayNightManager").GetComponent<DayNightController>().currentPhase == DayNightController.DayPhase.Night) //day night disable
 			{
 				GameObject.FindWithTag("DayNightManager").GetComponent<DayNightController>().DisableNightEffect();
 			}

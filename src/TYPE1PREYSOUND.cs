@@ -1,0 +1,8 @@
+/// <summary>
+/// Ids for SoundManager.PlayPreySound, apart from the ids the animal scripts pass as numbers.
+/// </summary>
+public enum TYPE1PREYSOUND
+{
+	LIONMOVING = 30,
+	BEARWALKING = 31
+}
