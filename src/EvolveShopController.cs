@@ -9,13 +9,13 @@ public class EvolveShopController : MonoBehaviour {
 	
 	private QuestManager questMgr;
 	
-	private Image btn_options;
+	public Image btn_options;
 	
 	public Sprite btn_PressedState;
 	
 	public Sprite btn_NormalState;
 	
-	private GameObject upgradeBuyPanel;
+	public GameObject upgradeBuyPanel;
 	
 	private bool inEvolveArea;
 	

@@ -9,7 +9,7 @@ public class SupportShopController : MonoBehaviour {
 	GameObject supportPlayer1;
 	GameObject supportPlayer2;
 	QuestManager questMgr;
-	Image btn_options;
+	public Image btn_options;
 	public Sprite btn_PressedState;
 	public Sprite btn_NormalState;
 	private GameObject upgradeBuyPanel;

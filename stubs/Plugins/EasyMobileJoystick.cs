@@ -25,7 +25,7 @@ public class EasyMobileJoystick : MonoBehaviour {
 		Touch touch = Input.GetTouch (0);
 		if (touch.phase == TouchPhase.Began || !touching)
 			start = touch.position;
-		touching = touch.phase != TouchPhase.Ended;
+		touching = touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Canceled;
 		float x = (touch.position.x - start.x) / radius;
 		float y = (touch.position.y - start.y) / radius;
 		float length = (float)System.Math.Sqrt (x * x + y * y);
