@@ -47,6 +47,8 @@ public static class Host
 		closed.Clear();
 		if (dataPath != null)
 			Engine.DataPath = dataPath;
+		// The installed data folder has the Desktop folder ScreenShot writes into (Unity creates no folder for it).
+		System.IO.Directory.CreateDirectory(System.IO.Path.Combine(Application.dataPath, "Desktop"));
 		Engine.LoadScene("MenuScene");
 		Engine.Step(0.2f);
 	}
@@ -220,6 +222,22 @@ public static class Host
 			s += " interactable=" + button.interactable;
 		if (toggle != null)
 			s += " on=" + toggle.isOn;
+		ParticleSystem particles = go.GetComponent<ParticleSystem>();
+		Renderer renderer = go.GetComponent<Renderer>();
+		if (group != null)
+			s += " group-input=" + (group.interactable ? "on" : "off");
+		if (particles != null)
+			s += " emission=" + particles.enableEmission;
+		if (renderer != null)
+			s += " shown=" + renderer.enabled + (renderer.material != null ? " material=" + renderer.material.name : "");
+		Slider slider = go.GetComponent<Slider>();
+		if (slider != null)
+			s += " value=" + slider.value.ToString("0.###", inv);
+		foreach (AudioSource audio in go.GetComponents<AudioSource>())
+			s += " audio(mute=" + audio.mute + " playing=" + audio.isPlaying + " volume=" + audio.volume.ToString("0.###", inv) + ")";
+		SoundManager sound = go.GetComponent<SoundManager>();
+		if (sound != null)
+			s += " played=" + sound.lastSound;
 		return s;
 	}
 

@@ -181,14 +181,14 @@ public static class MenuScene
 		return panel;
 	}
 
-	// The rate prompt: Yes/No (LevelGameLikeListener) and the star palette 1star..5star (RateUsContoller).
+	// The rate prompt: Yes/No (LevelGameLikeListener) and the star palette star1..star5 (RateUsContoller reads the last character).
 	static GameObject RateUs()
 	{
 		GameObject root = Build.Make("RateUs", "RateUs");
 		Buttons(root, typeof(LevelGameLikeListener), "btn_Yes", "btn_No");
 		Stars("FilledStars", root, null, false, typeof(Image));
 		Stars("EmptyStars", root, null, true, typeof(Image));
-		Buttons(root, typeof(RateUsContoller), "1star", "2star", "3star", "4star", "5star");
+		Buttons(root, typeof(RateUsContoller), "star1", "star2", "star3", "star4", "star5");
 		return root;
 	}
 

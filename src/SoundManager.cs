@@ -11,7 +11,7 @@ public class SoundManager : SingeltonBase<SoundManager>
 	public AudioClip[] sounds;
 	// Prey sounds by id (the numbers the animal scripts pass and the TYPE*PREYSOUND ids).
 	public AudioClip[] preySounds;
-	// The last sound asked for, for the host to show.
+	// The name of the last clip played, for the host to show.
 	public string lastSound = "";
 
 	private AudioSource musicSource;
@@ -57,7 +57,6 @@ public class SoundManager : SingeltonBase<SoundManager>
 	{
 		InitSources ();
 		GameManager.SoundState state = SingeltonBase<GameManager>.Instance.GetSoundState ();
-		lastSound = state.ToString ();
 		switch (state) {
 		case GameManager.SoundState.MUTESOUND:
 			soundSource.mute = true;
@@ -90,7 +89,6 @@ public class SoundManager : SingeltonBase<SoundManager>
 	public void PlayPreySound (int id)
 	{
 		InitSources ();
-		lastSound = "PREYSOUND " + id;
 		PlayClip (preySounds, id);
 	}
 
@@ -103,6 +101,7 @@ public class SoundManager : SingeltonBase<SoundManager>
 		if (!runSource.isPlaying) {
 			if (sounds != null && (int)GameManager.SoundState.RUNNING < sounds.Length) {
 				runSource.clip = sounds [(int)GameManager.SoundState.RUNNING];
+				lastSound = runSource.clip.name;
 			}
 			runSource.Play ();
 		}
@@ -112,6 +111,7 @@ public class SoundManager : SingeltonBase<SoundManager>
 	{
 		if (clips != null && index >= 0 && index < clips.Length && clips [index] != null) {
 			soundSource.PlayOneShot (clips [index]);
+			lastSound = clips [index].name;
 		}
 	}
 }

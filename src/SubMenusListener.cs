@@ -25,7 +25,7 @@ public class SubMenusListener
 			gameManager.PurchasePackage ("com.brilaro.trex.dinosaur.king.unlockfamily");
 		} else if (button.name.Equals ("btn_MoreGames")) {
 			gameManager.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND);
-			Application.OpenURL ("market://search?q=pub:Brilaro");
+			Application.OpenURL ("market://search?q=more+games");
 		}
 	}
 
