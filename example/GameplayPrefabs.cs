@@ -24,6 +24,12 @@ public static class GameplayPrefabs
 		Engine.RegisterAsset("Effects/AttackBuffEffect", () => Build.Make("AttackBuffEffect", "AttackBuff", null, typeof(AttackBuffEffectController)));
 		Engine.RegisterAsset("Effects/StealthEffect", () => Build.Make("StealthEffect", null, null, typeof(StealthEffectController)));
 		Engine.RegisterAsset("Effects/StealthEffectAlternativeSupport", () => Build.Make("StealthEffectAlternativeSupport", null, null, typeof(StealthEffectController)));
+		// Effects that remove themselves: splats after a while (SplatDestroy), the water splash rig once its particles end
+		// (DestroyParticles), the stealth pickup puff 1 s after its clip's DestroyEffect event (DestroyPaticles).
+		Engine.RegisterAsset("BloodSplat", () => Build.Make("BloodSplat", null, null, typeof(ParticleSystem), typeof(SplatDestroy)));
+		Engine.RegisterAsset("Effects/AttackSpark", () => Build.Make("AttackSpark", null, null, typeof(ParticleSystem), typeof(SplatDestroy)));
+		Engine.RegisterAsset("Effects/WaterSplashEffect", () => Build.Make("Splash", null, Build.Make("WaterSplashEffect"), typeof(ParticleSystem), typeof(DestroyParticles)).transform.parent.gameObject);
+		Engine.RegisterAsset("Effects/StealthEffect3", () => Build.Make("StealthEffect3", null, null, typeof(DestroyPaticles)));
 		Engine.RegisterAsset("EnvrionmentRelated/CagePiece", () => Build.Make("CagePiece", null, null, typeof(Rigidbody), typeof(CageDoorController)));
 		// Prefabs the SpawnManager respawns (its public fields), and the power-up items.
 		foreach (string n in Type1)
@@ -32,6 +38,7 @@ public static class GameplayPrefabs
 			RegisterAnimal(n, 2);
 		foreach (string n in Type3)
 			RegisterAnimal(n, 3);
+		RegisterAnimal("Lion", 3); // respawned only (SpawnManager.lion), not placed in the scene
 		Engine.RegisterAsset("Items/AttackBuffItem", () => AttackBuffItem(null));
 		Engine.RegisterAsset("Items/StealthModeItem", () => StealthModeItem(null));
 	}
@@ -94,19 +101,26 @@ public static class GameplayPrefabs
 		claw.transform.localPosition = new Vector3(0f, 0.5f, 2f);
 		Get<BoxCollider>(claw).size = new Vector3(1.5f, 1.5f, 1.5f);
 		Get<ClawAttackController>(claw).claw = claw;
+		// The cage attack collider (AttackController: armed by an attack, it hits the cage it touches), a trigger in front of the jaws.
+		GameObject cageAttack = Build.Make("CageAttack", null, p, typeof(BoxCollider), typeof(AttackController));
+		cageAttack.transform.localPosition = new Vector3(0f, 0.5f, 2f);
+		Get<BoxCollider>(cageAttack).isTrigger = true;
+		Get<BoxCollider>(cageAttack).size = new Vector3(1.5f, 1.5f, 1.5f);
 		Build.Make("SupportPosition1", "SupportPosition", p).transform.localPosition = new Vector3(-2f, 0f, -2f);
 		Build.Make("SupportPosition2", "SupportPosition", p).transform.localPosition = new Vector3(2f, 0f, -2f);
 		Build.Make("SwallowEffect", "SwollowEffect", p, typeof(EllipsoidParticleEmitter));
 		PlayerTextureHandler skin = Build.Make("Body", null, p, typeof(SkinnedMeshRenderer), typeof(PlayerTextureHandler)).GetComponent<PlayerTextureHandler>();
-		skin.material1 = new Material();
-		skin.material2 = new Material();
-		skin.material3 = new Material();
+		skin.material1 = new Material { name = "Skin1" };
+		skin.material2 = new Material { name = "Skin2" };
+		skin.material3 = new Material { name = "Skin3" };
 		return p;
 	}
 
 	public static GameObject AttackBuffItem(GameObject parent)
 	{
 		GameObject item = Build.Make("AttackBuffItem", "AttackBuffItem", parent, typeof(BoxCollider), typeof(AttackBuffItemController));
+		// Turned so that its local -X points up: AttackBuffItemController bobs it along local X between world heights.
+		item.transform.rotation = Quaternion.Euler(0f, 0f, 270f);
 		Get<BoxCollider>(item).isTrigger = true;
 		Build.Make("Flame", null, item, typeof(ParticleSystem));
 		Switch(item, typeof(AttackBuffSwitchController));

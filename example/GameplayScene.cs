@@ -161,6 +161,8 @@ public static class GameplayScene
 			typeof(AttributeManager), typeof(SpawnManager), typeof(StealthManager), typeof(AnimalUnlockManger), typeof(MateManager),
 			typeof(DigHandler), typeof(DrinkHandler), typeof(PauseResume));
 		SpawnManager spawn = Get<SpawnManager>(m);
+		// id 0: a blank respawn record (a body eaten without its species recorded) comes back as a lion.
+		spawn.lion = Prefab("Animals/Lion");
 		spawn.bear = Prefab("Animals/Bear");
 		spawn.zebra = Prefab("Animals/Zebra");
 		spawn.velociraptor = Prefab("Animals/Velociraptor");
@@ -206,7 +208,7 @@ public static class GameplayScene
 	{
 		GameObject tut = Build.Make("Tutorial", "Tutorial", hud, typeof(TutorialScript));
 		Group("JoyStick", null, tut);
-		Group("Attack", "AttackPopUp", tut);
+		Group("Attack", "AttackPopUp", tut).alpha = 0f; // shown at its step only (TutorialScript)
 		Build.Make("btn_CancelTutorial", null, tut, typeof(CanvasGroup), typeof(CancelTutorial));
 		GameObject challenge = Build.Make("ChallengePopup", null, tut, typeof(CanvasGroup));
 		Text text = Label("lbl_Challenge", null, challenge);
@@ -231,6 +233,8 @@ public static class GameplayScene
 		Trigger(At(Build.Make("SleepingPlace", "SleepingPlace", null, typeof(BoxCollider), typeof(SleepController)), -30f, 0f, -30f), 4f);
 		At(GameplayPrefabs.AttackBuffItem(null), 15f, 0.5f, 0f);
 		At(GameplayPrefabs.StealthModeItem(null), -15f, 0.5f, 0f);
+		At(GameplayPrefabs.AttackBuffItem(null), 15f, 0.5f, 20f);
+		At(GameplayPrefabs.StealthModeItem(null), -15f, 0.5f, 20f);
 
 		GameObject cage = Build.Make("Cage", "Cage", null, typeof(BoxCollider), typeof(CageController));
 		Build.Make("door", null, cage, typeof(MeshRenderer));
@@ -259,8 +263,9 @@ public static class GameplayScene
 		At(Build.Make("LightningPos", "LightningPos"), 0f, 30f, 20f);
 		Build.Make("Thunder", null, null, typeof(ThunderRotation));
 		At(Build.Make("Rain", null, null, typeof(ParticleSystem), typeof(RainPositionController)), 0f, 20f, 3f);
-		GameObject honey = Trigger(At(Build.Make("HoneyComb", null, null, typeof(BoxCollider), typeof(HoneyCombController)), -45f, 2f, 45f), 1f);
-		Build.Make("BeeSwarm", null, honey, typeof(ParticleSystem), typeof(BeeSwarmEffect));
+		// Tagged Eatable: the eat button plays the eat clip on it (PlayerController.playerEat); its pointer down/up reach getEaten 0/1.
+		GameObject honey = Trigger(At(Build.Make("HoneyComb", "Eatable", null, typeof(BoxCollider), typeof(HoneyCombController)), -45f, 2f, 45f), 1f);
+		Build.Make("BeeSwarm", null, honey, typeof(ParticleSystem), typeof(BeeSwarmEffect)).transform.localPosition = Vector3.zero;
 	}
 
 	// Animals stand on a ring 45 units around the player's start, out of reach at first.

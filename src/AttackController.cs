@@ -29,6 +29,7 @@ public class AttackController : MonoBehaviour {
 	{
 		if (other.CompareTag ("Cage")) {
 			Instantiate(attackSpark, transform.position, attackSpark.transform.rotation);
+			other.GetComponent<CageController> ().getHit ();
 		}
 	}
 

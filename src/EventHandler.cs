@@ -467,6 +467,7 @@ public class EventHandler : MonoBehaviour {
 			UserPrefs.tutorialLevel++;
 			UserPrefs.tutorialLevelCheck = UserPrefs.tutorialLevel;
 			UserPrefs.Save();
+			TutorialScript.instance.NextTut();
 		}
 		isRepeatAttack = true;
 	}

@@ -47,7 +47,7 @@ public class LevelExitListener : MonoBehaviour {
 		else if (this.name.Equals ("btn_Restart")) {
             SingeltonBase<AdsManager>.Instance.ShowMopubAdOnLevelEnd();
 
-            SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND);
+            SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.GAMEPLAY);
 			manager.GetComponent<PauseResume>().resumeGame ();
 			Destroy(GameObject.FindWithTag("LevelExit"));
 			Resources.UnloadUnusedAssets();

@@ -360,8 +360,8 @@ public class PlayerController : MonoBehaviour {
 				setSupportWalk();
 			}
 			//apply force -- walk
-			if(GameObject.FindGameObjectWithTag("Player").GetComponent<Animator>().GetBool("IsLocomotion")){
-				// The movement gate checks IsLocomotion, not IsStealthLocomotion.
+			if(GameObject.FindGameObjectWithTag("Player").GetComponent<Animator>().GetBool("IsStealthLocomotion")){
+				// The movement gate checks IsStealthLocomotion, which stealthLocomotionAnimation sets.
 				playerRigidBody.MovePosition(playerTransform.position+transform.forward*Time.deltaTime*stealthWalkSpeed*Mathf.Abs(joyStick.position.y));
 			}
 			
@@ -375,7 +375,7 @@ public class PlayerController : MonoBehaviour {
 
 			}
 			//apply force -- back walk
-			if(GameObject.FindGameObjectWithTag("Player").GetComponent<Animator>().GetBool("IsLocomotion")){
+			if(GameObject.FindGameObjectWithTag("Player").GetComponent<Animator>().GetBool("IsStealthLocomotion")){
 				
 				// Stealth backing reuses stealthWalkSpeed, negated. At y = -1 this gives -1.8
 				// units per second.
@@ -667,6 +667,7 @@ public class PlayerController : MonoBehaviour {
 			if(!isBusy && !isdead){
 				isBusy = true;
 				isAttack = true;
+				Variables.isAttackCage = true;
 				playerAnimationController.attackAnimation();
 				float hitTime =0.75f;
 				// The attack lock lasts 0.75 seconds and the charged attack lock lasts 2.75

@@ -30,6 +30,7 @@ public class QuestsCode : MonoBehaviour {
 		codes.Add ("Hare", 15);
 		codes.Add ("Zebra", 16);
 		codes.Add ("MightyBear", 20);
+		codes.Add ("MightyVelociraptor", 22);
 		
 		codes.Add ("Velociraptor", 21);
 		codes.Add ("Sabertooth", 19);

@@ -22,7 +22,7 @@ public class ScreenShot : MonoBehaviour {
 		yield return 0;
 		
 		byte[] bytes = texture.EncodeToPNG();
-		File.WriteAllBytes(Application.dataPath + "Desktop/testscreen-"+count+".png", bytes);
+		File.WriteAllBytes(Application.dataPath + "/Desktop/testscreen-"+count+".png", bytes);
 		// The counter lives in memory only, so after a restart file names start again from 0.
 		count++;
 		

@@ -171,6 +171,7 @@ public class SpawnManager : MonoBehaviour
 		/// </summary>
 		public void savePowerUpTransform(PowerUpBO power)
 		{		
+				powerUpTempObject = new PowerUpBO ();
 				powerUpTempObject.powerUpID = power.powerUpID;
 				powerUpTempObject.powerUpPosition = power.powerUpPosition;
 				powerUpTempObject.powerUpRotation = power.powerUpRotation;

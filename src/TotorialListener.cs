@@ -26,7 +26,7 @@ public class TotorialListener : MonoBehaviour {
 	{
 		if( this.name.Equals("CloseBtn") )
 		{ 
-			Destroy( GameObject.FindWithTag("Tutorial") );
+			Destroy( transform.parent.gameObject );
 			Resources.UnloadUnusedAssets();
 
 	        SingeltonBase<GameManager>.Instance.ChangeState( GameManager.SoundState.BUTTONCLICKSOUND , GameManager.GameState.GAMEPLAY );
@@ -38,7 +38,7 @@ public class TotorialListener : MonoBehaviour {
             // promises.
             SingeltonBase<GameManager>.Instance.AddTime(-20f); 
             Constants.ChallengeState = true;
-            Destroy( GameObject.FindWithTag("Tutorial") );
+            Destroy( transform.parent.gameObject );
 			Resources.UnloadUnusedAssets();
 
 	        SingeltonBase<GameManager>.Instance.ChangeState( GameManager.SoundState.BUTTONCLICKSOUND , GameManager.GameState.GAMEPLAY );
@@ -46,7 +46,7 @@ public class TotorialListener : MonoBehaviour {
         else if (this.name.Equals("RejectBtn"))
         {
             Debug.LogError("Challenge Rejected");
-            Destroy(GameObject.FindWithTag("Tutorial"));
+            Destroy(transform.parent.gameObject);
             Resources.UnloadUnusedAssets();
 
             SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.GAMEPLAY);
