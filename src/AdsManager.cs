@@ -21,9 +21,7 @@ public class AdsManager : SingeltonBase<AdsManager>
 
 	public void ShowMopubAdOnLevelEnd ()
 	{
-		if (!UserPrefs.isIgnoreAds) {
-			AdNetwork.ShowInterstitial ();
-		}
+		DisplayAd ();
 	}
 
 	public void removeAds ()
