@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -5,45 +6,25 @@ using UnityEngine;
 /// </summary>
 public class SubMenuManager : SingeltonBase<SubMenuManager>
 {
-	// Root tags of the popups; the background stays while one of them is open.
-	static readonly string[] popups = {
-		"StoreMenu", "EvolveMenu", "FamilyMenu", "RateUs", "LevelExit", "LevelThankyou",
-		"BuyMoreStealth", "RewardMenu", "LevelLike"
+	// The popup of each state; the prefab's root carries the tag of its name.
+	static readonly Dictionary<GameManager.GameState, string> menus = new Dictionary<GameManager.GameState, string> {
+		{ GameManager.GameState.STORE, "StoreMenu" },
+		{ GameManager.GameState.EVOLVEMENU, "EvolveMenu" },
+		{ GameManager.GameState.FAMILYMENU, "FamilyMenu" },
+		{ GameManager.GameState.RATEUS, "RateUs" },
+		{ GameManager.GameState.LEVELEXIT, "LevelExit" },
+		{ GameManager.GameState.THANKYOU, "LevelThankyou" },
+		{ GameManager.GameState.BUYMORESTEALTH, "BuyMoreStealth" },
+		{ GameManager.GameState.REWARDMENU, "RewardMenu" }
 	};
 
 	private GameObject background;
 
 	public void SwitchMenu (GameManager.GameState state)
 	{
-		string menu = null;
-		switch (state) {
-		case GameManager.GameState.STORE:
-			menu = "StoreMenu";
-			break;
-		case GameManager.GameState.EVOLVEMENU:
-			menu = "EvolveMenu";
-			break;
-		case GameManager.GameState.FAMILYMENU:
-			menu = "FamilyMenu";
-			break;
-		case GameManager.GameState.RATEUS:
-			menu = "RateUs";
-			break;
-		case GameManager.GameState.LEVELEXIT:
-			menu = "LevelExit";
-			break;
-		case GameManager.GameState.THANKYOU:
-			menu = "LevelThankyou";
-			break;
-		case GameManager.GameState.BUYMORESTEALTH:
-			menu = "BuyMoreStealth";
-			break;
-		case GameManager.GameState.REWARDMENU:
-			menu = "RewardMenu";
-			break;
-		}
-		// The prefab's root carries the tag of its name; one copy at a time.
-		if (menu != null && GameObject.FindWithTag (menu) == null) {
+		string menu;
+		// One copy at a time.
+		if (menus.TryGetValue (state, out menu) && GameObject.FindWithTag (menu) == null) {
 			Instantiate (Resources.Load ("uGUIMenus/" + menu));
 		}
 	}
@@ -62,13 +43,14 @@ public class SubMenuManager : SingeltonBase<SubMenuManager>
 		}
 	}
 
+	// The background stays while a popup, or the LevelLike popup that RateUs opens, is open.
 	bool IsPopupOpen ()
 	{
-		for (int i = 0; i < popups.Length; i++) {
-			if (GameObject.FindWithTag (popups [i]) != null) {
+		foreach (string menu in menus.Values) {
+			if (GameObject.FindWithTag (menu) != null) {
 				return true;
 			}
 		}
-		return false;
+		return GameObject.FindWithTag ("LevelLike") != null;
 	}
 }
