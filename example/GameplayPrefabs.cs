@@ -109,6 +109,8 @@ public static class GameplayPrefabs
 		Build.Make("SupportPosition1", "SupportPosition", p).transform.localPosition = new Vector3(-2f, 0f, -2f);
 		Build.Make("SupportPosition2", "SupportPosition", p).transform.localPosition = new Vector3(2f, 0f, -2f);
 		Build.Make("SwallowEffect", "SwollowEffect", p, typeof(EllipsoidParticleEmitter));
+		// The compass arrow goes with the player: ArrowController turns it from its own position towards the quest target.
+		Build.Make("CompassArrow", "CompassArrow", p, typeof(ArrowController));
 		PlayerTextureHandler skin = Build.Make("Body", null, p, typeof(SkinnedMeshRenderer), typeof(PlayerTextureHandler)).GetComponent<PlayerTextureHandler>();
 		skin.material1 = new Material { name = "Skin1" };
 		skin.material2 = new Material { name = "Skin2" };

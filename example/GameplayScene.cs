@@ -68,7 +68,7 @@ public static class GameplayScene
 		World(hud);
 	}
 
-	/// <summary>The HUD canvas (tag Hud): bars, reward labels, action panels, buttons, radar, compass, quest panels, joystick.</summary>
+	/// <summary>The HUD canvas (tag Hud): bars, reward labels, action panels, buttons, radar, quest panels, joystick.</summary>
 	static GameObject Hud()
 	{
 		GameObject hud = Build.Make("HUD", "Hud", null, typeof(HideHud));
@@ -89,9 +89,9 @@ public static class GameplayScene
 		Group("btn_Run", null, hud);
 		Group("btn_Pause", null, hud);
 		Label("lbl_StealthCounter", "lbl_StealthCounter", hud);
-		// The support shop's and the evolve area's offer panels, each with the options button that blinks.
+		// The one offer panel the support shop ("buy") and the evolve area ("upgrade") share, with the options button that blinks.
+		// Active at load, for SupportShopController.Awake's lookup; EvolveShopController.DestroyUpgradePanel hides it.
 		OptionsButton(Group("UpgradeOrBuyPanel", "UpgradeOrBuyPanel", hud).gameObject);
-		OptionsButton(Group("EvolvePanel", null, hud).gameObject).transform.parent.gameObject.SetActive(false);
 		Build.Make("Joystick", "Joystick", hud, typeof(EasyMobileJoystick));
 		Build.Make("JoystickArea", null, hud, typeof(JoyStickInsantiate));
 		Build.Make("Thumb", "Thumb", hud);
@@ -103,7 +103,6 @@ public static class GameplayScene
 				f.SetValue(radar, new Texture2D(2, 2) { name = f.Name });
 		radar.radarZoom = 1f;
 		radar.radarMaxDistance = 100f;
-		Build.Make("CompassArrow", "CompassArrow", hud, typeof(ArrowController));
 
 		QuestPanels(hud);
 		return hud;
@@ -250,7 +249,7 @@ public static class GameplayScene
 		Companion("SupportPlayer1", -3f);
 		Companion("SupportPlayer2", 3f);
 		EvolveShopController evolve = Trigger(At(Build.Make("EvolveArea", null, null, typeof(BoxCollider), typeof(EvolveShopController)), -40f, 0f, -10f), 4f).GetComponent<EvolveShopController>();
-		evolve.upgradeBuyPanel = hud.transform.Find("EvolvePanel").gameObject;
+		evolve.upgradeBuyPanel = hud.transform.Find("UpgradeOrBuyPanel").gameObject;
 		evolve.btn_options = evolve.upgradeBuyPanel.transform.Find("btn_Options").GetComponent<Image>();
 		evolve.btn_NormalState = NormalButton;
 		evolve.btn_PressedState = PressedButton;

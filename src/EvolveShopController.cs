@@ -87,6 +87,7 @@ public class EvolveShopController : MonoBehaviour {
 	
 	private void DestroyUpgradePanel(){
 		
+		upgradeBuyPanel.SetActive(false);
 	}
 
 

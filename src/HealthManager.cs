@@ -134,10 +134,10 @@ public class HealthManager : MonoBehaviour {
 		// The radar search flag is set before the enemy sinks.
 		GameObject.FindWithTag ("radar").GetComponent<RadarNew> ().setSearchFlag ();
 		while (enemy.transform.position.y > -14f) {
-			// The collider is turned off so the sinking body takes no more hits. It moves 2.5
-			// units per second along its local y until its world y reaches -14.
+			// The collider is turned off so the sinking body takes no more hits. It sinks 2.5
+			// units per second down its local y until its world y reaches -14.
 			enemy.GetComponent<BoxCollider> ().enabled = false;
-			enemy.transform.Translate (0, 2.5f * Time.fixedDeltaTime, 0);	
+			enemy.transform.Translate (0, -2.5f * Time.fixedDeltaTime, 0);	
 			yield return new WaitForFixedUpdate ();		
 		}
 		yield return new WaitForSeconds(0.11f);
@@ -151,7 +151,7 @@ public class HealthManager : MonoBehaviour {
 		GameObject.FindWithTag ("radar").GetComponent<RadarNew> ().setSearchFlag ();
 		enemy.GetComponent<BoxCollider> ().enabled = false;
 		while (enemy.transform.position.y > -14f) {
-			enemy.transform.Translate (0, 2.5f * Time.fixedDeltaTime, 0);	
+			enemy.transform.Translate (0, -2.5f * Time.fixedDeltaTime, 0);	
 			yield return new WaitForFixedUpdate ();			
 		}
 		Destroy (enemy);

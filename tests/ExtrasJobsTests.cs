@@ -253,6 +253,7 @@ public class ExtrasJobsTests
 		// None unlocked: the shop's offer panel shows (its button blinks) while the player is at the shop.
 		Play.NewGame();
 		Enter();
+		Assert.Contains("active=False", Show("UpgradeOrBuyPanel"));
 		MoveTo(40f, -10f);
 		Assert.Contains("active=True", Show("UpgradeOrBuyPanel"));
 		string blink = Show("UpgradeOrBuyPanel/btn_Options");
@@ -269,6 +270,7 @@ public class ExtrasJobsTests
 		Billing.AnswerPaidForTest(false);
 		Enter();
 		Assert.StartsWith("error: no object", Show("SupportShop"));
+		Assert.Contains("active=False", Show("UpgradeOrBuyPanel"));
 		Play.Run("stick 0 1", "wait 3", "stick 0 0", "wait 0.5");
 		Vector3 player = GameObject.Find("TRex(Clone)").transform.position;
 		foreach (string name in new[] { "SupportPlayer1", "SupportPlayer2" })
@@ -302,6 +304,9 @@ public class ExtrasJobsTests
 		Vector3 zebra = GameObject.Find("Zebra").transform.position;
 		Assert.Contains("coins=60", Play.Run("state"));
 		MoveTo(0f, 0f);
+		// The eaten bodies sink and are removed.
+		Play.Run("wait 6");
+		Assert.Equal(0, Count("Hare") + Count("Zebra"));
 
 		WaitUntil(hareEaten + 60.5f);
 		Assert.NotNull(At("Type3Animal", hare.x, hare.z));

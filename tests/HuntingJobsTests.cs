@@ -75,6 +75,9 @@ public class HuntingJobsTests
 		Assert.Equal(new[] { "radarBG", "blipPlayer", "blipFOV" }, blips.Take(3));
 		foreach (string n in GameplayPrefabs.Type1.Concat(GameplayPrefabs.Type2).Concat(GameplayPrefabs.Type3))
 			Assert.Contains("blip" + n, blips);
+		// Away from the origin, the arrow still points from the player at the target.
+		Play.Run("move TRex(Clone) 19.5 0 -70", "wait 0.5");
+		AssertArrowAt("Velociraptor");
 
 		// The camera follows the player it spawned: 9.3 from its body, looking at it.
 		Play.Run("move TRex(Clone) 10 0 10", "wait 1");
@@ -103,7 +106,7 @@ public class HuntingJobsTests
 	static void AssertArrowAt(string target)
 	{
 		Transform arrow = GameObject.Find("CompassArrow").transform;
-		Vector3 to = GameObject.Find(target).transform.position - arrow.position;
+		Vector3 to = GameObject.Find(target).transform.position - Player.transform.position;
 		Assert.True(Vector3.Angle(arrow.forward, to) < 2f, "arrow " + arrow.forward + " target " + to);
 	}
 

@@ -312,11 +312,11 @@ public class PauseTutorialJobsTests
 		// The evolve area: the upgrade panel while the player is inside (its quest objective 1 is in no quest).
 		string quest = Show("lbl_1");
 		Run("move TRex(Clone) -40 0 -10", "wait 0.1");
-		Assert.Contains("active=True", Show("EvolvePanel"));
+		Assert.Contains("active=True", Show("UpgradeOrBuyPanel"));
 		Assert.Equal(quest, Show("lbl_1"));
 		Run("move TRex(Clone) 0 0 0", "wait 0.1");
-		Assert.Contains("active=False", Show("EvolvePanel"));
-		Assert.Contains("sprite=btn-normal", Show("EvolvePanel/btn_Options"));
+		Assert.Contains("active=False", Show("UpgradeOrBuyPanel"));
+		Assert.Contains("sprite=btn-normal", Show("UpgradeOrBuyPanel/btn_Options"));
 
 		Run("send HUD hidehud");
 		Assert.StartsWith("error", Show("HUD"));
