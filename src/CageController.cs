@@ -67,8 +67,7 @@ public class CageController : MonoBehaviour
 				} else if (UserPrefs.playerID == 2) {
 					transform.FindChild ("RoboticWolf").GetComponent<CageTrappedAnimal> ().setAnimalFree ();
 					GameObject.FindWithTag ("Manager").GetComponent<EventHandler> ().SetExtraScore ("+" + 20.ToString () + "$");
-					// This branch shows +20$ but adds 10 coins.
-					UserPrefs.totalCoins += 10;
+					UserPrefs.totalCoins += 20;
 					GameObject.FindWithTag ("Manager").GetComponent<ExperienceManager> ().saveExp (10);
 					GameObject.FindWithTag ("Manager").GetComponent<EventHandler> ().SetExtraXP ("+" + 10.ToString () + "XP");
 					if (ExperienceManager.currentQuest == 3 || ExperienceManager.currentQuest == 11) {

@@ -38,9 +38,11 @@ public class DrinkTrigger : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Any collider leaving hides the panel, not only the player.
+	/// Only the player leaving hides the panel.
 	/// </summary>
 	void OnTriggerExit(Collider collisionInfo){
+		if (!collisionInfo.gameObject.CompareTag ("Player"))
+			return;
 		
 		drinkPanel.alpha = 0.0f;
 		drinkPanel.interactable = false;

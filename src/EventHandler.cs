@@ -376,10 +376,9 @@ public class EventHandler : MonoBehaviour {
 	}
 
 	public void setPlayerStatsOnSleep() {
-		// After sleep, current health uses twice the upgrade count but max health uses it once, so
-		// the two differ by the upgrade count.
-		playerUpdatedHealth = playerBaseHealth  + (UserPrefs.HealthBarCounter * 2) + (healthUpgradeIncrement * PlayerPrefs.GetInt("currentExpLevel"));
-		totalHealth = playerBaseHealth  + (UserPrefs.HealthBarCounter) + (healthUpgradeIncrement * PlayerPrefs.GetInt("currentExpLevel"));
+		// After sleep, current and max health are both full, 10 per upgrade as at the start.
+		playerUpdatedHealth = playerBaseHealth  + (UserPrefs.HealthBarCounter * 10) + (healthUpgradeIncrement * PlayerPrefs.GetInt("currentExpLevel"));
+		totalHealth = playerBaseHealth  + (UserPrefs.HealthBarCounter * 10) + (healthUpgradeIncrement * PlayerPrefs.GetInt("currentExpLevel"));
 
 		playerUpdatedEnergy = playerBaseEnergy + (UserPrefs.EnergyBarCounter *0.5f) + (energyUpgradeIncrement + PlayerPrefs.GetInt("currentExpLevel" ));
 		totalEnergy = playerBaseEnergy + (UserPrefs.EnergyBarCounter * 0.5f)+ (energyUpgradeIncrement + PlayerPrefs.GetInt("currentExpLevel"));

@@ -18,11 +18,12 @@ public class HighlightCircleController : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
+		// Looks the player up again once it is gone, before its position is read.
+		if (player == null) {
+			player = GameObject.FindWithTag ("Player");
+		}
 		// Shows the circle only while the player is within 10 units. It toggles only on change.
 		if (Vector3.Distance (transform.position, player.transform.position) < detectionRange) {
-			if (player == null) {
-				player = GameObject.FindWithTag ("Player");
-			}
 			if (!meshRenderer.enabled) {
 				meshRenderer.enabled = true;
 			}

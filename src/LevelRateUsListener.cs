@@ -23,7 +23,7 @@ public class LevelRateUsListener : MonoBehaviour
             Destroy(GameObject.FindWithTag("LevelLike"));
             Constants.neverrateus = true;
             UserPrefs.isRatesUS = true;
-            RateUs();
+            UserPrefs.Save();
         }
         else if(name.Equals("btn_Later"))
         {
@@ -56,7 +56,7 @@ public class LevelRateUsListener : MonoBehaviour
     }
 
     /// <summary>
-    /// Both rated flags are set and saved whichever store link opens.
+    /// Both rated flags are set and saved whichever store link opens; Never saves them without one.
     /// </summary>
     private void RateUs()
     {

@@ -14,7 +14,8 @@ public class ParticleCamera : MonoBehaviour {
 		GetComponent<Camera>().targetTexture = _renderTexture;
 		StartCoroutine (RenderParticles ());
 
-		this.gameObject.SetActive(false);
+		// Only the loop renders it; the object stays active, so the loop keeps running.
+		GetComponent<Camera>().enabled = false;
 	}
 	
 	System.Collections.IEnumerator RenderParticles(){

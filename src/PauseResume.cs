@@ -41,7 +41,8 @@ public class PauseResume : MonoBehaviour {
 		// Needs an object tagged radar that has a RadarNew component. The same holds in
 		// resumeGame.
 		GameObject.FindWithTag ("radar").GetComponent<RadarNew>().pause();
-		Invoke ("requestAd", 3.0f);
+		// Scaled time stands still while paused, so the ad waits 3 s of real time.
+		StartCoroutine (requestAdAfter (3.0f));
 	}
 
 
@@ -61,10 +62,19 @@ public class PauseResume : MonoBehaviour {
 		pausebtn.GetComponent<CanvasGroup> ().blocksRaycasts = true;
 		joyStick.pause = false;
 		GameObject.FindWithTag ("radar").GetComponent<RadarNew>().resume();
+		// The pause's ad belongs to the pause: one not yet shown is dropped.
+		StopAllCoroutines ();
 	}
 
 
 	private void requestAd(){
 		AdsManager.Instance.DisplayAd ();
+	}
+
+	System.Collections.IEnumerator requestAdAfter(float seconds){
+		float due = Time.realtimeSinceStartup + seconds;
+		while (Time.realtimeSinceStartup < due)
+			yield return null;
+		requestAd ();
 	}
 }

@@ -237,6 +237,7 @@ public class PlayerAnimationController : MonoBehaviour
             playerAnim.SetBool("IsHit", false);
             playerAnim.SetBool("IsEat", false);
             playerAnim.SetBool("IsButtingHead", false);
+            playerAnim.SetBool("IsSleep", false);
             playerAnim.SetBool("IsStealthIdle", false);
             playerAnim.SetBool("IsStealthLocomotion", false);
             // IsDeath is set only here, and no other method in this class clears it.

@@ -609,9 +609,9 @@ public class PlayerController : MonoBehaviour {
 			isBusy = true;
 			isDrink = true;
 			playerAnimationController.eatAnimation();
+			float hitTime =0.7f;
+			Invoke("setFree",hitTime);
 		}
-		float hitTime =0.7f;
-		Invoke("setFree",hitTime);
 		
 	}
 	

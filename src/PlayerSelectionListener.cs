@@ -247,7 +247,7 @@ public class PlayerSelectionListener : MonoBehaviour
 			healthBar.GetComponent<Image>().sprite = references.GetSprite("disable");
 		}
 
-		for(int i = 1; i <= 10; i++) 
+		for(int i = 1; i <= Constants.wolfAttack[index]; i++) 
 		{
 			GameObject healthBar = (GameObject)attackBarPanel.transform.Find("WolfAttackbar_"+i.ToString()).gameObject;
 			healthBar.GetComponent<Image>().sprite = references.GetSprite("bar-filled");

@@ -26,8 +26,8 @@ public class QuestManager : MonoBehaviour {
 		arrow = GameObject.FindGameObjectWithTag("CompassArrow").GetComponent<ArrowController>();
 		for (int i = 0; i < questInfo.Length; i++) {
 			questInfo[i] = new List<int>();
-			// Lists are filled once per scene load, so a kill removes its ID from this session's
-			// copy only.
+			// Lists are filled once per scene load and again when the chain wraps, so a kill
+			// removes its ID from this session's copy only.
 			loadQuest(i);
 		}
 
@@ -204,7 +204,7 @@ public class QuestManager : MonoBehaviour {
 
 			uiList.SendMessage("BlinkQuestPanel");           
 			if(ExperienceManager.currentQuest > 0)
-                GAManager.Instance.LogDesignEvent("Tutorial::Quest"+(ExperienceManager.currentQuest+1)+"::Complete");
+                GAManager.Instance.LogDesignEvent("Tutorial::Quest"+ExperienceManager.currentQuest+"::Complete");
 			
 			UserPrefs.totalCoins += 10;
 			UserPrefs.Save();
@@ -260,6 +260,11 @@ public class QuestManager : MonoBehaviour {
 	void resetGameQuests() {
 		ExperienceManager.currentQuest = 0;
 		UserPrefs.questIterations = UserPrefs.questIterations + 1;	
+		// The kills of the round emptied the lists; the new round starts from full ones.
+		for (int i = 0; i < questInfo.Length; i++) {
+			questInfo[i].Clear();
+			loadQuest(i);
+		}
 		QuestUIListener uiList = GameObject.FindWithTag("QuestPanel").GetComponent<QuestUIListener>();
 		GetComponent<ExperienceManager>().saveQuest();
 		GetComponent<ExperienceManager>().loadQuest();

@@ -165,8 +165,11 @@ public class RadarNew : MonoBehaviour {
 			
 		}
 
-		// Runs every frame on the cached array, even between scans.
+		// Runs every frame on the cached array, even between scans; animals destroyed since the
+		// last scan are skipped, as the carrion are.
 		for(int i = 0; i < gos1.Length; i++) {
+			if (!gos1[i])
+				continue;
 
 			if (gos1[i].name.Equals("Lion")) {
 				drawBlip(gos1[i], blipLion);
@@ -209,6 +212,8 @@ public class RadarNew : MonoBehaviour {
 		}
 
 		for(int i = 0; i < gos2.Length; i++) {
+			if (!gos2[i])
+				continue;
 
 			if (gos2[i].name.Equals("Fox")) {
 				drawBlip(gos2[i], blipFox);
@@ -239,6 +244,8 @@ public class RadarNew : MonoBehaviour {
 
 
 		for(int i = 0; i < gos3.Length; i++) {
+			if (!gos3[i])
+				continue;
 
 			if (gos3[i].name.Equals("Stag")) {
 				drawBlip(gos3[i], blipStag);

@@ -81,7 +81,7 @@ public class SpawnManager : MonoBehaviour
 				// An object tagged "radar" with a RadarNew component must exist, or this throws
 				// before anything spawns.
 				GameObject.FindWithTag("radar").GetComponent<RadarNew>().setSearchFlag();
-				GameObject spawn = new GameObject ();
+				GameObject spawn = null;
 				//Spawn Animal on dead position according to their index
 				if (animal.animalID == 0) {
 						
@@ -118,8 +118,9 @@ public class SpawnManager : MonoBehaviour
 
 				
 				// The new prey goes under the object tagged "AnimalSetup", which must exist in the
-				// scene.
-				spawn.transform.parent = GameObject.FindWithTag ("AnimalSetup").transform;
+				// scene. An ID with no prefab above spawns nothing.
+				if (spawn != null)
+						spawn.transform.parent = GameObject.FindWithTag ("AnimalSetup").transform;
 				
 		}
 		/// <summary>

@@ -125,7 +125,7 @@ public class SupportController : MonoBehaviour {
 	void FixedUpdate () {
 		
 		//Find the joystick in the scene
-		if (joyStick == null && UserPrefs.accelerometerFactor == 2)
+		if (joyStick == null)
 		{
 			joyStick = GameObject.FindWithTag("Joystick").GetComponent<EasyMobileJoystick>();
 		}
@@ -252,9 +252,8 @@ public class SupportController : MonoBehaviour {
 		
 		if (UserPrefs.supportAnimal1 && UserPrefs.supportAnimal2 && supportTransform.CompareTag("SupportPlayer1"))
 			{
-				// If the two support animals are close, this overwrites the player-collision flag,
-				// so the last check wins and a turn away from the player can stop the follow
-				// steering from being skipped.
+				// Close to the other support animal also sets the flag; apart from it, the flag is
+				// cleared only when the player is not close either.
 				if(Vector3.Distance(otherSupportTransform.position, supportTransform.position) < supportCollisionDistance)
 				{
 					if(!playerCollisionDetection)
@@ -265,7 +264,7 @@ public class SupportController : MonoBehaviour {
 				}
 				else
 				{
-					if(playerCollisionDetection)
+					if(playerCollisionDetection && Vector3.Distance(supportTransform.position, player.transform.position) >= collisionDistance)
 					{
 						playerCollisionDetection = false;
 					}
@@ -315,8 +314,8 @@ public class SupportController : MonoBehaviour {
 	
 	void setSpeedRelativeToJoystick()
 	{
-		// This reads joyStick without a null check, but joyStick is only looked up when
-		// UserPrefs.accelerometerFactor is 2.
+		// The joystick is looked up in every control mode; where it is switched off, its position
+		// stays at zero.
 		if(Mathf.Abs(joyStick.position.y) >= .5f)
 		{
 			if (1 - Mathf.Abs(joyStick.position.x) > 0.6f)
@@ -403,9 +402,8 @@ public class SupportController : MonoBehaviour {
 			attackAnimation();
 			
 			int supportAnimalNumber;
-			// This uses an exact name match, while the other checks use Contains, so a renamed or
-			// cloned SupportPlayer1 counts as animal 2 here.
-			if(name.Equals(supportAnimal1Name))
+			// A cloned SupportPlayer1 counts as animal 1 too, as in the other name checks.
+			if(name.Contains(supportAnimal1Name))
 			{
 				supportAnimalNumber = 1;
 			}
@@ -573,10 +571,9 @@ public class SupportController : MonoBehaviour {
 			}
 			if(targetAnimal.CompareTag("Type3Animal"))
 			{
-				// Type3 targets are always hit with player number 0, whichever support animal
-				// delivers the attack.
+				// Type3 targets are hit with the number of the support animal that delivers it.
 				Type3Controller.getHit(1,
-                                                        0);
+                                                        supportTransform.name.Contains(supportAnimal1Name) ? 1 : 2);
 			}
 		}
 	}

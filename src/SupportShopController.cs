@@ -48,7 +48,8 @@ public class SupportShopController : MonoBehaviour {
 		//check if child animals are already unlocked
 		if(UserPrefs.supportAnimal1){
 			unlockChild1();
-			unlockChild2();
+			if(UserPrefs.supportAnimal2)
+				unlockChild2();
 		}
 	}
 

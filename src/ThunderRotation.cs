@@ -68,9 +68,8 @@ public class ThunderRotation : MonoBehaviour {
 		}
 		else
 		{
-			// With no arguments this cancels every invoke on this component, so the 3 s pose
-			// changes stop too.
-			CancelInvoke();
+			// Only the sound stops; the 3 s pose changes go on.
+			CancelInvoke("playThunderSound");
 			isInvoking = false;
 		}
 	}

@@ -7,9 +7,9 @@ public class TipLoader : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		// Integer Random.Range excludes the max; ran + 1 stays valid while there are two or more
-		// tips.
-		int ran = Random.Range(0, Constants.tips.Length - 1);
+		// Integer Random.Range excludes the max, so every tip can show; ran + 1 stays valid while
+		// there are two or more tips.
+		int ran = Random.Range(0, Constants.tips.Length);
 		//skip the first tip if the support animal has been unlocked already
 		if(UserPrefs.supportAnimal1 && ran == 0){
 			ran++;

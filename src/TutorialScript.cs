@@ -109,13 +109,13 @@ public class TutorialScript : MonoBehaviour
 	
 	private void LoadNext ()
 	{
-		// Keeps the check one below the level, the value NextTutHandler compares against.
-		UserPrefs.tutorialLevelCheck = UserPrefs.tutorialLevel - 1;
+		// Keeps the check at the level, the value NextTutHandler compares against.
+		UserPrefs.tutorialLevelCheck = UserPrefs.tutorialLevel;
 		UserPrefs.Save ();
 		currTutLevel = UserPrefs.tutorialLevel;
 		prevTutLevel = currTutLevel - 1;
 		SetCG ();
-		if (prevTutLevel < levels.Length) {
+		if (prevTutLevel >= 0 && prevTutLevel < levels.Length) {
 			GameObject go = this.gameObject.transform.FindChild (levels [prevTutLevel]).gameObject;
 			go.GetComponent<CanvasGroup> ().alpha = 0.0f;
 		}

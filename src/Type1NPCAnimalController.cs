@@ -18,10 +18,10 @@ public class Type1NPCAnimalController : MonoBehaviour {
 	Rigidbody animalRigidBody;
 	Transform animalTransform;
 	/// <summary>
-	/// This holds a reference to the live transform, not a copy, so its position and rotation
-	/// always track the animal's current pose.
+	/// A copy of the animal's pose, taken at Start and then at most once per 20 seconds.
 	/// </summary>
-	Transform recordedTransform;
+	Vector3 recordedPosition;
+	Quaternion recordedRotation;
 	RaycastHit hit;
 	UnityEngine.UI.Slider healthBar;
 	CanvasGroup eatButtonPanel;
@@ -100,7 +100,8 @@ public class Type1NPCAnimalController : MonoBehaviour {
 
 		eatButtonPanel = GameObject.FindWithTag ("EatButtonPanel").GetComponent<CanvasGroup>();
 
-		recordedTransform = this.animalTransform;
+		recordedPosition = this.animalTransform.position;
+		recordedRotation = this.animalTransform.rotation;
 
 		animalAnim.SetBool ("IsIdle", true);
 
@@ -166,10 +167,10 @@ public class Type1NPCAnimalController : MonoBehaviour {
 
 				}
 
-				// Reassigning every 20 seconds keeps the same transform reference, because
-				// recordedTransform already is animalTransform.
+				// The pose is copied again every 20 seconds.
 				if (Time.time > recordedTransformTime + 20f) {
-					recordedTransform = this.animalTransform;
+					recordedPosition = this.animalTransform.position;
+					recordedRotation = this.animalTransform.rotation;
 					recordedTransformTime = Time.time;
 				}
 
@@ -232,8 +233,8 @@ public class Type1NPCAnimalController : MonoBehaviour {
 
 		if (other.CompareTag ("Player") && isDead) {
 			if (!eatButtonPanel.interactable) {
-				// The panel appears 15.5 s after the player enters the trigger of a dead animal.
-				// Invoke is not cancelled on exit, so it can still show after the player has left.
+				// The panel appears 15.5 s after the player enters the trigger of a dead animal,
+				// unless the player leaves first.
 				Invoke ("ShowEatPanel", 15.5f);
 			}
 		}
@@ -242,6 +243,7 @@ public class Type1NPCAnimalController : MonoBehaviour {
 
 	void OnTriggerExit (Collider other) {
 		if (other.CompareTag ("Player") && isDead) {
+			CancelInvoke ("ShowEatPanel");
 			eatButtonPanel.interactable = false;
 			eatButtonPanel.blocksRaycasts = false;
 			eatButtonPanel.alpha = 0.0f;
@@ -441,12 +443,12 @@ public class Type1NPCAnimalController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// isEaten is set only in dissolveBody, so repeated calls within the 2 s window each grant 28
-	/// hunger and queue another dissolve.
+	/// isEaten is set only in dissolveBody; while that dissolve is pending, a repeated call
+	/// grants no more hunger and queues no other dissolve.
 	/// </summary>
 	public void bodyBeingEaten () {
 
-		if (!isEaten) {
+		if (!isEaten && !IsInvoking ("dissolveBody")) {
 			GameObject.FindWithTag ("Manager").GetComponent<EventHandler> ().hungerGain (28f);
 			Invoke ("dissolveBody", 2);
 		}
@@ -565,12 +567,11 @@ public class Type1NPCAnimalController : MonoBehaviour {
 				hud.SetExtraXP ("+" + 30 + "XP");
 			}
 
-			// The spawn record takes the current pose, through the live recordedTransform
-			// reference.
+			// The spawn record takes the last recorded pose.
 			if (!this.name.Contains ("Mighty") && toSpawnObject != null)
 			{
-				toSpawnObject.animalPosition = recordedTransform.position;
-				toSpawnObject.animalRotation = recordedTransform.rotation;
+				toSpawnObject.animalPosition = recordedPosition;
+				toSpawnObject.animalRotation = recordedRotation;
 			}
 
 
@@ -636,9 +637,8 @@ public class Type1NPCAnimalController : MonoBehaviour {
 
 	void playSound (string gameObjectName){
 
-		// Only "Clone" is removed here, so an instanced name leaves "()" behind, matches no case,
-		// and plays no sound.
-		string removeString = "Clone";
+		// "(Clone)" is removed, so an instanced name matches its species case.
+		string removeString = "(Clone)";
 
 		int index = gameObjectName.IndexOf(removeString);
         string cleanString = (index < 0) ? gameObjectName : gameObjectName.Remove(index, removeString.Length);

@@ -12,7 +12,8 @@ public class Type2NPCAnimalController : MonoBehaviour
     private GameObject player;
     private GameObject animalObject;
     private Transform animalTransform;
-    private Transform recordedTransform;
+    private Vector3 recordedPosition;
+    private Quaternion recordedRotation;
     private RaycastHit hit;
     private Slider healthBar;
     private CanvasGroup eatButtonPanel;
@@ -60,7 +61,8 @@ public class Type2NPCAnimalController : MonoBehaviour
         healthBar = GetComponentInChildren<Slider>();
         eatButtonPanel = GameObject.FindWithTag("EatButtonPanel").GetComponent<CanvasGroup>();
 
-        recordedTransform = animalTransform;
+        recordedPosition = animalTransform.position;
+        recordedRotation = animalTransform.rotation;
 
         animalAnim.SetBool("IsIdle", true);
         rotationY.Set(0.0f, 1.0f, 0.0f);
@@ -119,11 +121,12 @@ public class Type2NPCAnimalController : MonoBehaviour
                     animalAnim.enabled = true;
                 }
 
-                // The recorded transform is refreshed at most once per 20 seconds, and only while
+                // The recorded pose is a copy, refreshed at most once per 20 seconds, and only while
                 // the player is within visible range.
                 if (Time.time > recordedTransformTime + 20.0f)
                 {
-                    recordedTransform = animalTransform;
+                    recordedPosition = animalTransform.position;
+                    recordedRotation = animalTransform.rotation;
                     recordedTransformTime = Time.time;
                 }
                 moveDirection = player.transform.position - animalTransform.position;
@@ -213,9 +216,11 @@ public class Type2NPCAnimalController : MonoBehaviour
     {
         if (other.CompareTag("Player"))
         {
-            // Leaving the trigger hides the eat panel, but only for a dead animal.
+            // Leaving the trigger hides the eat panel, and drops its pending show, but only for a
+            // dead animal.
             if (isDead)
             {
+                CancelInvoke("ShowEatPanel");
                 eatButtonPanel.interactable = false;
                 eatButtonPanel.blocksRaycasts = false;
                 eatButtonPanel.alpha = 0.0f;
@@ -500,10 +505,10 @@ public class Type2NPCAnimalController : MonoBehaviour
                 }
 
             }
-            // The respawn point comes from the recorded transform, which is refreshed every 20
+            // The respawn point comes from the recorded pose, which is refreshed every 20
             // seconds while the player is in view.
-            toSpawnObject.animalPosition = recordedTransform.position;
-            toSpawnObject.animalRotation = recordedTransform.rotation;
+            toSpawnObject.animalPosition = recordedPosition;
+            toSpawnObject.animalRotation = recordedRotation;
         }
     }
 
@@ -537,7 +542,7 @@ public class Type2NPCAnimalController : MonoBehaviour
 
     void playSound(string gameObjectName)
     {
-        string removeClone = "Clone";
+        string removeClone = "(Clone)";
         int index = gameObjectName.IndexOf(removeClone);
         string stripPrey = (index < 0) ? gameObjectName : gameObjectName.Remove(index, removeClone.Length);
         switch (stripPrey)

@@ -20,8 +20,9 @@ public class Type3NPCAnimalController : MonoBehaviour
 	private PreyBO toSpawnObject;
 	//Set Animation
 	private Animator animalAnim;
-	//Recorded Transform
-	private Transform recordedTransform;
+	//Recorded pose (a copy)
+	private Vector3 recordedPosition;
+	private Quaternion recordedRotation;
 	//Animal Object
 	private GameObject animalObject;
 	//Animal Transform
@@ -121,8 +122,9 @@ public class Type3NPCAnimalController : MonoBehaviour
 		eatButtonPanel = GameObject.FindWithTag("EatButtonPanel").GetComponent<CanvasGroup>();
 		//Exp Manager
 		expManager = GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>();
-		//Setting up Recorded Transform
-		recordedTransform = animalTransform;
+		//Setting up Recorded pose
+		recordedPosition = animalTransform.position;
+		recordedRotation = animalTransform.rotation;
 		//set idle true
 		animalAnim.SetBool("IsIdle", true);
 		//Player Transform
@@ -181,7 +183,8 @@ public class Type3NPCAnimalController : MonoBehaviour
 					}
 					// Looking Away From Player
 					if (Time.time > recordedTransformTime + 20f) {
-						recordedTransform = animalTransform;
+						recordedPosition = animalTransform.position;
+						recordedRotation = animalTransform.rotation;
 						recordedTransformTime = Time.time;
 					}
 
@@ -366,8 +369,9 @@ public class Type3NPCAnimalController : MonoBehaviour
 	// Animal Death Function
 	public void death()
 	{
-		// The 25 coins are added on every call. The quest update runs only on the first call,
-		// before isDead is set.
+		// Runs once: a later hit on the dead animal pays no more coins and grabs it no more.
+		if (isDead)
+			return;
 		if (!UserPrefs.didKill) {
 			SingeltonBase<GAManager>.Instance.LogDesignEvent ("GamePlay::Kill" + gameObject.name);
 			UserPrefs.didKill = true;
@@ -499,7 +503,7 @@ public class Type3NPCAnimalController : MonoBehaviour
 				expDelivered = true;
 				toSpawnObject = new PreyBO ();
 				toSpawnObject.animalID = 9;
-				expManager.saveExp (10);
+				expManager.saveExp (24);
 				hud.SetExtraXP ("+"+ 24 + "XP");
 			} else if (ratType.Equals("Buffalo") && !expDelivered) {
 				expDelivered = true;
@@ -526,9 +530,9 @@ public class Type3NPCAnimalController : MonoBehaviour
 				expManager.saveExp (27);
 				hud.SetExtraXP ("+"+ 27 + "XP");
 			}
-			// This records the current pose so SpawnManager can respawn the animal there.
-			toSpawnObject.animalPosition = recordedTransform.position;
-			toSpawnObject.animalRotation = recordedTransform.rotation;
+			// This hands on the last recorded pose so SpawnManager can respawn the animal there.
+			toSpawnObject.animalPosition = recordedPosition;
+			toSpawnObject.animalRotation = recordedRotation;
 		}
 	}
 

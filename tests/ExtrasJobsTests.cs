@@ -76,7 +76,7 @@ public class ExtrasJobsTests
 	static void KillAndEat(string animal)
 	{
 		Play.Run("send Manager OnAttackDown");
-		for (int i = 0; i < 4 && Health(animal) >= 0.02f; i++)
+		for (int i = 0; i < 5 && Health(animal) >= 0.02f; i++)
 		{
 			Vector3 a = GameObject.Find(animal).transform.position;
 			MoveTo(a.x, a.z - 2f);
@@ -226,7 +226,7 @@ public class ExtrasJobsTests
 	[Theory]
 	[InlineData(0, "OriginalWolf", 20)]
 	[InlineData(1, "BigWolf", 20)]
-	[InlineData(2, "RoboticWolf", 10)] // shows +20$ but adds 10, as CageController's own comment says
+	[InlineData(2, "RoboticWolf", 20)]
 	public void TheCageTakesThreeHitsThenNoMoreAndFreesTheTigerOfThePlayerID(int playerID, string freed, int coins)
 	{
 		SavedGame(() => { UserPrefs.playerID = playerID; UserPrefs.vehicleUnlockArray[playerID] = true; });
@@ -288,6 +288,15 @@ public class ExtrasJobsTests
 		Assert.True(Health("Bear") < 0.79f, "the companions hurt the target");
 		Assert.True(Vector3.Distance(GameObject.Find("SupportPlayer1").transform.position, GameObject.Find("Bear").transform.position) < 4f);
 		Assert.Empty(Play.Exceptions());
+
+		// Only the first bought, in the tilt control mode: only it is switched on, and it follows.
+		SavedGame(() => { UserPrefs.supportAnimal1 = true; UserPrefs.accelerometerFactor = 1; });
+		Enter();
+		Assert.False(GameObject.Find("SupportPlayer2").GetComponent<SupportController>().enabled);
+		MoveTo(0f, 15f);
+		Play.Run("wait 4");
+		Assert.True(Vector3.Distance(GameObject.Find("TRex(Clone)").transform.position, GameObject.Find("SupportPlayer1").transform.position) < 5f);
+		Assert.Empty(Play.Exceptions());
 	}
 
 	[Fact]
@@ -295,18 +304,25 @@ public class ExtrasJobsTests
 	{
 		Play.NewGame();
 		Enter();
+		// Each comes back where its pose was last recorded (here at the start), not where it died.
+		Vector3 hare = GameObject.Find("Hare").transform.position;
+		Vector3 zebra = GameObject.Find("Zebra").transform.position;
+		Vector3 rhino = GameObject.Find("Rhino").transform.position;
 
 		KillAndEat("Hare");
 		float hareEaten = Time.time;
-		Vector3 hare = GameObject.Find("Hare").transform.position;
+		Assert.Null(At("Type3Animal", hare.x, hare.z));
 		Assert.Contains("coins=30", Play.Run("state"));
 		KillAndEat("Zebra");
-		Vector3 zebra = GameObject.Find("Zebra").transform.position;
 		Assert.Contains("coins=60", Play.Run("state"));
+		KillAndEat("Rhino");
+		float rhinoEaten = Time.time;
 		MoveTo(0f, 0f);
 		// The eaten bodies sink and are removed.
 		Play.Run("wait 6");
 		Assert.Equal(0, Count("Hare") + Count("Zebra"));
+		// The radar draws no blip for a body removed since its last scan.
+		Assert.DoesNotContain(Engine.DrawCalls, d => d.texture.name == "blipHare" || d.texture.name == "blipZebra");
 
 		WaitUntil(hareEaten + 60.5f);
 		Assert.NotNull(At("Type3Animal", hare.x, hare.z));
@@ -315,6 +331,10 @@ public class ExtrasJobsTests
 		GameObject back = At("Type3Animal", zebra.x, zebra.z);
 		Assert.NotNull(back);
 		Assert.Equal("Zebra", back.name);
+		// A Type1 body is taken 2 s after the others would be, and comes back 60 s after that.
+		WaitUntil(rhinoEaten + 62.5f);
+		Assert.Contains("coins=155", Play.Run("state"));
+		Assert.Equal("Rhino", At("Type1Animal", rhino.x, rhino.z).name);
 		Assert.Empty(Play.Exceptions());
 	}
 }

@@ -396,6 +396,8 @@ public class HuntingJobsTests
 		Assert.True(GameObject.Find("Wolf").GetComponent<Type2NPCAnimalController>().getDeathStatus());
 		Assert.True(GameObject.Find("Hare").GetComponent<Type3NPCAnimalController>().getDeathStatus());
 		Assert.False(GameObject.Find("Bear").GetComponent<Type1NPCAnimalController>().getDeathStatus());
+		// Each animal pays once, though both of its colliders are in reach: 50 for the wolf, 25 for the hare.
+		Assert.Contains("coins=75", Play.Run("state"));
 
 		float from = Num("show ChargeBar", "fill");
 		Play.Run("wait 10");

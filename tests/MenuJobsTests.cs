@@ -113,6 +113,8 @@ public class MenuJobsTests
 		Assert.Contains("group-alpha=1", Show("lock_SelectionMenu"));
 		Assert.Contains("sprite=bar-filled", Show("HealthBarPanel/WolfHealthbar_8"));
 		Assert.Contains("sprite=disable", Show("HealthBarPanel/WolfHealthbar_9"));
+		Assert.Contains("sprite=bar-filled", Show("AttackBarPanel/WolfAttackbar_6"));
+		Assert.Contains("sprite=disable", Show("AttackBarPanel/WolfAttackbar_7"));
 
 		// Play on a locked tiger: the message once, however often it is tapped.
 		Play.Run("send btn_Play BtnOnClick", "send btn_Play BtnOnClick");
@@ -284,7 +286,7 @@ public class MenuJobsTests
 		Assert.False(Exists("RateUs(Clone)"));
 		Assert.Contains("state=LEVELCOMPLETE", Play.Run("state"));
 
-		// Yes → LevelLike; Later → back, not rated; Never → rated and saved (through the store page).
+		// Yes → LevelLike; Later → back, not rated; Never → rated and saved, with no store page and no Rate event.
 		Launch();
 		RateUsPrompt();
 		Play.Run("send btn_Yes BtnOnClick");
@@ -295,7 +297,9 @@ public class MenuJobsTests
 		Assert.False(UserPrefs.isRatesUS);
 		Launch();
 		RateUsPrompt();
-		Assert.Contains("OpenURL: market://details", Play.Run("send btn_Yes BtnOnClick", "send btn_Never BtnOnClick"));
+		string never = Play.Run("send btn_Yes BtnOnClick", "send btn_Never BtnOnClick");
+		Assert.DoesNotContain("OpenURL", never);
+		Assert.DoesNotContain("RateUS::Rate", never);
 		Assert.False(Exists("LevelLike(Clone)"));
 		Assert.True(PreviewLabs.PlayerPrefs.GetBool("isRatesUS"));
 		// A new session, 3 stars: Image1..3 lit, then the store page, saved.

@@ -78,6 +78,10 @@ public class PauseTutorialJobsTests
 		Assert.Contains("scene=env_t-rex_02 state=GAMEPLAY", Run("state"));
 		Assert.StartsWith("error", Show("LevelExit(Clone)"));
 		Assert.Equal(1f, Time.timeScale);
+		// A pause left within 3 s drops its ad: none comes during play.
+		int ads = AdNetwork.Shown;
+		Run("wait 3.5");
+		Assert.Equal(ads, AdNetwork.Shown);
 
 		// Restart: the gameplay scene again, the player back at the start, playing.
 		Run("stick 0 1", "wait 0.5", "stick 0 0");
@@ -105,10 +109,12 @@ public class PauseTutorialJobsTests
 		Assert.Equal("off-screen", Radar());
 		foreach (string button in new[] { "btn_Run", "btn_Attack", "btn_Pause" })
 			Assert.Contains("group-input=off", Show(button));
-		Run("stick 0 1", "wait 5", "stick 0 0");
-		Assert.Equal(Vector3.zero, Position("TRex(Clone)"));
-		// The ad waits on game time: none while paused.
+		Run("stick 0 1", "wait 2.4");
 		Assert.Equal(ads, AdNetwork.Shown);
+		Run("wait 2.6", "stick 0 0");
+		Assert.Equal(Vector3.zero, Position("TRex(Clone)"));
+		// The pause's ad comes after 3 s of real time, while still paused.
+		Assert.Equal(ads + 1, AdNetwork.Shown);
 
 		Run("send btn_Resume BtnOnClick");
 		Assert.Equal(1f, Time.timeScale);
@@ -117,11 +123,9 @@ public class PauseTutorialJobsTests
 			Assert.Contains("group-input=on", Show(button));
 		Run("stick 0 1", "wait 0.5", "stick 0 0");
 		Assert.True(Position("TRex(Clone)").z > 1f);
-		// Back to gameplay shows an ad, and the pause's own ad comes 3 s of play later.
-		Assert.Equal(ads + 1, AdNetwork.Shown);
-		Run("wait 2.3");
-		Assert.Equal(ads + 1, AdNetwork.Shown);
-		Run("wait 0.3");
+		// Back to gameplay shows an ad; no other comes during play.
+		Assert.Equal(ads + 2, AdNetwork.Shown);
+		Run("wait 3");
 		Assert.Equal(ads + 2, AdNetwork.Shown);
 		Assert.Empty(Play.Exceptions());
 	}
@@ -139,9 +143,10 @@ public class PauseTutorialJobsTests
 		Assert.Contains("group-alpha=0 group-input=off", Show("btn_ChargeAttack"));
 
 		Run("send TutorialController resumeGame", "wait 1.5");
-		// An attack at the joystick step does not move the tutorial on.
-		Run("send Manager OnAttackDown", "send Manager OnAttackUp", "wait 1");
+		// Neither an attack nor the step's OK button at the joystick step moves the tutorial on.
+		Run("send Manager OnAttackDown", "send Manager OnAttackUp", "send Tutorial onOkBtnClick", "wait 6");
 		Assert.Equal(0, PreviewLabs.PlayerPrefs.GetInt("tutorialLevel"));
+		Assert.Contains("group-alpha=1", Show("Tutorial/JoyStick"));
 		// The first forward move: the joystick step goes, the attack step comes 4 s later.
 		Run("stick 0 1", "wait 0.1", "stick 0 0");
 		Assert.Equal(1, PreviewLabs.PlayerPrefs.GetInt("tutorialLevel"));
@@ -150,6 +155,10 @@ public class PauseTutorialJobsTests
 		Assert.Contains("group-alpha=1", Show("Tutorial/Attack"));
 		Assert.Contains("group-alpha=1 group-input=on", Show("btn_Attack"));
 		Assert.Contains("active=False", Show("QuestPanelCallout/Camera"));
+		// The attack step waits for the attack, however long.
+		Run("wait 6");
+		Assert.Equal(1, PreviewLabs.PlayerPrefs.GetInt("tutorialLevel"));
+		Assert.Contains("group-alpha=1", Show("Tutorial/Attack"));
 
 		// The first attack finishes the tutorial at once, saved; the quest callout shows 3 s later.
 		Run("send Manager OnAttackDown", "wait 0.1", "send Manager OnAttackUp");
@@ -157,6 +166,8 @@ public class PauseTutorialJobsTests
 		Assert.Contains("group-alpha=0", Show("Tutorial/Attack"));
 		Run("wait 3.1");
 		Assert.Contains("active=True", Show("QuestPanelCallout/Camera"));
+		Run("wait 10");
+		Assert.Equal(2, PreviewLabs.PlayerPrefs.GetInt("tutorialLevel"));
 		Assert.Empty(Play.Exceptions());
 	}
 
@@ -299,7 +310,8 @@ public class PauseTutorialJobsTests
 
 		Assert.Equal(new float[] { 100, 900, 40, 69, 100 }, Camera.main.layerCullDistances.Skip(8).Take(5));
 		Assert.Equal(0f, Camera.main.layerCullDistances[0]);
-		Assert.StartsWith("error", Show("ParticleCamera")); // switched off once it has its render texture
+		// It renders only through its own loop: the camera is off, the object stays on for the loop.
+		Assert.False(GameObject.Find("ParticleCamera").GetComponent<Camera>().enabled);
 		Assert.Contains("material=Skin1", Show("Body"));
 
 		// A touch makes a joystick where it begins, its end removes it; an end with no joystick does nothing.

@@ -18,7 +18,7 @@ public class SurvivalJobsTests
 	}
 
 	/// <summary>A launch on a save written by an earlier session (the keys ExperienceManager and UserPrefs write), into gameplay.</summary>
-	static void SavedGameplay(int level, float points, int quest, int iterations = 0)
+	static void SavedGameplay(int level, float points, int quest, int iterations = 0, int healthBars = 1)
 	{
 		Play.NewGame();
 		Prefs.SetBool("gameStarted", true);
@@ -27,6 +27,7 @@ public class SurvivalJobsTests
 		Prefs.SetFloat("expNeeded", Needed[level]);
 		Prefs.SetInt("currentQuest", quest);
 		Prefs.SetInt("questIterations", iterations);
+		Prefs.SetInt("HealthBarCounter", healthBars);
 		Prefs.Flush();
 		Play.Restart();
 		Play.EnterGameplay();
@@ -100,6 +101,14 @@ public class SurvivalJobsTests
 		// Eating again with nothing left to eat gives nothing.
 		Play.Run("send TRex(Clone) setFree", "send Manager OnEatBtnClick", "wait 1.5");
 		Assert.Contains("coins=40 ", Play.Run("state"));
+
+		// A dead fox's eat button: shown beside it, gone once the player walks off, and not back while the player is away.
+		Play.Run("send TRex(Clone) setFree", "move TRex(Clone) 0 0 0");
+		Claw("Fox", 4);
+		Play.Run("wait 2.5");
+		Assert.Contains("group-alpha=1", Show("EatButtonPanel"));
+		Play.Run("move TRex(Clone) 20 0 0", "wait 0.1", "move TRex(Clone) 0 0 0", "wait 0.1", "move TRex(Clone) 20 0 0", "wait 16");
+		Assert.Contains("group-alpha=0", Show("EatButtonPanel"));
 		Assert.Empty(Play.Exceptions());
 	}
 
@@ -141,7 +150,7 @@ public class SurvivalJobsTests
 	[Fact]
 	public void J20_SleepingRestoresHealthAndSwitchesDayAndNight()
 	{
-		SavedGameplay(1, 0, 1, 3);
+		SavedGameplay(1, 0, 1, 3, 10);
 		Play.Run("wait 9", "move TRex(Clone) -30 0 -30", "wait 0.1");
 		Assert.Contains("group-alpha=1", Show("SleepButtonPanel"));
 		for (int i = 0; i < 3; i++)
@@ -157,6 +166,11 @@ public class SurvivalJobsTests
 		Assert.Equal(bitten, Fill("HealthBar"), 3);
 		Play.Run("wait 1.5");
 		Assert.Equal(1f, Fill("HealthBar"));
+		// Full is the same full as before the bites: one bite takes a third of what the three took.
+		// Full is the full the health upgrades give, as before the bites: the same bites take the bar to the same place.
+		for (int i = 0; i < 3; i++)
+			Play.Run("move Bear -30 0 -27", "send Bear deliverAttackType1", "wait 0.4");
+		Assert.Equal(bitten, Fill("HealthBar"), 3);
 		// Back within 10 s of the last sleep: no panel. Later: the panel, and a second sleep brings the day.
 		Play.Run("move TRex(Clone) 0 0 0", "wait 0.1", "move TRex(Clone) -30 0 -30", "wait 0.1");
 		Assert.Contains("group-alpha=0", Show("SleepButtonPanel"));
@@ -295,6 +309,13 @@ public class SurvivalJobsTests
 		float before = ExperienceManager.currentExpPoints;
 		Play.Run("send Manager updateQuest 21");
 		Assert.Equal(before + 40, ExperienceManager.currentExpPoints);
+
+		// The rest of the round in this session, quests 2 to 20, wraps again with every list full: a kill of no target of quest 1 completes nothing.
+		foreach (int prey in new[] { 8, 4, 19, 12, 17, 11, 21, 4, 5, 14, 8, 8, 13, 7, 21, 12, 16, 13, 14, 5, 12, 7, 21, 17, 19, 11, 16, 14 })
+			Play.Run("send Manager updateQuest " + prey);
+		Assert.Equal(2, UserPrefs.questIterations);
+		Play.Run("send Manager updateQuest 8");
+		Assert.Contains("quest=0", Play.Run("state"));
 		Assert.Empty(Play.Exceptions());
 	}
 
