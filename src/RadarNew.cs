@@ -68,14 +68,14 @@ public class RadarNew : MonoBehaviour {
 
 
 	public float radarMaxDistance;
-	private GameObject[] gos1;
-	private GameObject[] gos2;
-	private GameObject[] gos3;
-	private GameObject[] gos4;
-	private GameObject gos5;
-	private GameObject[] gos6;
-	private GameObject[] gos7;
-	private GameObject gos8;
+	private GameObject[] type1Animals;
+	private GameObject[] type2Animals;
+	private GameObject[] type3Animals;
+	private GameObject[] sleepingPlaces;
+	private GameObject mate;
+	private GameObject[] waterPlanes;
+	private GameObject[] carrions;
+	private GameObject home;
 	string tagFilter1 = "Type1Animal";
 	string tagFilter2 = "Type2Animal";
 	string tagFilter3 = "Type3Animal";
@@ -154,45 +154,45 @@ public class RadarNew : MonoBehaviour {
 
 		if(searchFlag) {
 
-			gos1 = GameObject.FindGameObjectsWithTag(tagName);
+			type1Animals = GameObject.FindGameObjectsWithTag(tagName);
 
-			for(int i = 0; i < gos1.Length; i++) {
+			for(int i = 0; i < type1Animals.Length; i++) {
 				// Strips "(Clone)" from instantiated names so they match the plain names tested
 				// below; the rename stays on the objects.
-				index = gos1[i].name.IndexOf(removeString); 
-				gos1[i].name = (index < 0)  ? gos1[i].name : gos1[i].name.Remove(index, removeString.Length);
+				index = type1Animals[i].name.IndexOf(removeString); 
+				type1Animals[i].name = (index < 0)  ? type1Animals[i].name : type1Animals[i].name.Remove(index, removeString.Length);
 			}	
 			
 		}
 
 		// Runs every frame on the cached array, even between scans; animals destroyed since the
 		// last scan are skipped, as the carrion are.
-		for(int i = 0; i < gos1.Length; i++) {
-			if (!gos1[i])
+		for(int i = 0; i < type1Animals.Length; i++) {
+			if (!type1Animals[i])
 				continue;
 
-			if (gos1[i].name.Equals("Lion")) {
-				drawBlip(gos1[i], blipLion);
+			if (type1Animals[i].name.Equals("Lion")) {
+				drawBlip(type1Animals[i], blipLion);
 			}
 			
-			else if (gos1[i].name.Equals("Bear")) {
-				drawBlip(gos1[i], blipBear);
+			else if (type1Animals[i].name.Equals("Bear")) {
+				drawBlip(type1Animals[i], blipBear);
 			}
 			
-			else if (gos1[i].name.Equals("Elephant")) {
-				drawBlip(gos1[i], blipElephant);
+			else if (type1Animals[i].name.Equals("Elephant")) {
+				drawBlip(type1Animals[i], blipElephant);
 			}
 			
-			else if (gos1[i].name.Equals("Rhino")) {
-				drawBlip(gos1[i], blipRhino);
+			else if (type1Animals[i].name.Equals("Rhino")) {
+				drawBlip(type1Animals[i], blipRhino);
 			}
 
-			else if (gos1[i].name.Equals("Velociraptor")) {
-				drawBlip(gos1[i], blipVelociraptor);
+			else if (type1Animals[i].name.Equals("Velociraptor")) {
+				drawBlip(type1Animals[i], blipVelociraptor);
 			}
 
-			else if (gos1[i].name.Equals("Sabertooth")) {
-				drawBlip(gos1[i], blipSabertooth);
+			else if (type1Animals[i].name.Equals("Sabertooth")) {
+				drawBlip(type1Animals[i], blipSabertooth);
 			}
 
 		}
@@ -202,29 +202,29 @@ public class RadarNew : MonoBehaviour {
 	{
 
 		if(searchFlag) {
-			gos2 = GameObject.FindGameObjectsWithTag(tagName);
+			type2Animals = GameObject.FindGameObjectsWithTag(tagName);
 
-			for(int i = 0; i < gos2.Length; i++) {
-				index = gos2[i].name.IndexOf(removeString); 
-				gos2[i].name = (index < 0)  ? gos2[i].name : gos2[i].name.Remove(index, removeString.Length);
+			for(int i = 0; i < type2Animals.Length; i++) {
+				index = type2Animals[i].name.IndexOf(removeString); 
+				type2Animals[i].name = (index < 0)  ? type2Animals[i].name : type2Animals[i].name.Remove(index, removeString.Length);
 			}	
 
 		}
 
-		for(int i = 0; i < gos2.Length; i++) {
-			if (!gos2[i])
+		for(int i = 0; i < type2Animals.Length; i++) {
+			if (!type2Animals[i])
 				continue;
 
-			if (gos2[i].name.Equals("Fox")) {
-				drawBlip(gos2[i], blipFox);
+			if (type2Animals[i].name.Equals("Fox")) {
+				drawBlip(type2Animals[i], blipFox);
 			}
 			
-			else if (gos2[i].name.Equals("Wolf")) {
-				drawBlip(gos2[i], blipWolf);
+			else if (type2Animals[i].name.Equals("Wolf")) {
+				drawBlip(type2Animals[i], blipWolf);
 			}
 			
-			else if (gos2[i].name.Equals("Buffalo")) {
-				drawBlip(gos2[i], blipBuffalo);
+			else if (type2Animals[i].name.Equals("Buffalo")) {
+				drawBlip(type2Animals[i], blipBuffalo);
 			}
 		}
 	}
@@ -233,50 +233,50 @@ public class RadarNew : MonoBehaviour {
 	{
 
 		if(searchFlag) {
-			gos3 = GameObject.FindGameObjectsWithTag(tagName);
+			type3Animals = GameObject.FindGameObjectsWithTag(tagName);
 
-			for(int i = 0; i < gos3.Length; i++) {
-				index = gos3[i].name.IndexOf(removeString); 
-				gos3[i].name = (index < 0)  ? gos3[i].name : gos3[i].name.Remove(index, removeString.Length);
+			for(int i = 0; i < type3Animals.Length; i++) {
+				index = type3Animals[i].name.IndexOf(removeString); 
+				type3Animals[i].name = (index < 0)  ? type3Animals[i].name : type3Animals[i].name.Remove(index, removeString.Length);
 			}	
 
 		}
 
 
-		for(int i = 0; i < gos3.Length; i++) {
-			if (!gos3[i])
+		for(int i = 0; i < type3Animals.Length; i++) {
+			if (!type3Animals[i])
 				continue;
 
-			if (gos3[i].name.Equals("Stag")) {
-				drawBlip(gos3[i], blipStag);
+			if (type3Animals[i].name.Equals("Stag")) {
+				drawBlip(type3Animals[i], blipStag);
 			}
 			
-			else if (gos3[i].name.Equals("Sheep")) {
-				drawBlip(gos3[i], blipSheep);
+			else if (type3Animals[i].name.Equals("Sheep")) {
+				drawBlip(type3Animals[i], blipSheep);
 			}
 			
-			else if (gos3[i].name.Equals("Zebra")) {
-				drawBlip(gos3[i], blipZebra);
+			else if (type3Animals[i].name.Equals("Zebra")) {
+				drawBlip(type3Animals[i], blipZebra);
 			}
 			
-			else if (gos3[i].name.Equals("Bear")) {
-				drawBlip(gos3[i], blipBear);
+			else if (type3Animals[i].name.Equals("Bear")) {
+				drawBlip(type3Animals[i], blipBear);
 			}
 			
-			else if (gos3[i].name.Equals("Hare")) {
-				drawBlip(gos3[i], blipHare);
+			else if (type3Animals[i].name.Equals("Hare")) {
+				drawBlip(type3Animals[i], blipHare);
 			}
 			
-			else if (gos3[i].name.Equals("Deer")) {
-				drawBlip(gos3[i], blipDeer);
+			else if (type3Animals[i].name.Equals("Deer")) {
+				drawBlip(type3Animals[i], blipDeer);
 			}
 
-			else if (gos3[i].name.Equals("Goat")) {
-				drawBlip(gos3[i], blipGoat);
+			else if (type3Animals[i].name.Equals("Goat")) {
+				drawBlip(type3Animals[i], blipGoat);
 			}
 
-			else if (gos3[i].name.Equals("Buffalo")) {
-				drawBlip(gos3[i], blipBuffalo);
+			else if (type3Animals[i].name.Equals("Buffalo")) {
+				drawBlip(type3Animals[i], blipBuffalo);
 			}
 		}
 	}
@@ -284,10 +284,10 @@ public class RadarNew : MonoBehaviour {
 	void DrawBlipSleepingArea(string tagName) 
 	{
 		if(searchFlag)
-			gos4 = GameObject.FindGameObjectsWithTag(tagName);
+			sleepingPlaces = GameObject.FindGameObjectsWithTag(tagName);
 			
-		for(int i = 0; i < gos4.Length; i++) {
-				drawBlip(gos4[i], blipSleepingArea);
+		for(int i = 0; i < sleepingPlaces.Length; i++) {
+				drawBlip(sleepingPlaces[i], blipSleepingArea);
 		}
 
 	}
@@ -295,23 +295,23 @@ public class RadarNew : MonoBehaviour {
 	void DrawBlipMate(string tagName) 
 	{
 		if (searchFlag) {
-			gos5 = GameObject.FindWithTag (tagName);
+			mate = GameObject.FindWithTag (tagName);
 			// With no Mate found it leaves the last found value unused this frame.
-			if (!gos5)
+			if (!mate)
 				return;
 		}
-		if (gos5 != null) {
-			drawBlip (gos5, blipMate);
+		if (mate != null) {
+			drawBlip (mate, blipMate);
 		}
 	}
 
 	void DrawBlipWaterArea() 
 	{
 		if(searchFlag)
-			gos6 = GameObject.FindGameObjectsWithTag("WaterPlaneMesh");
+			waterPlanes = GameObject.FindGameObjectsWithTag("WaterPlaneMesh");
 		
-		for(int i = 0; i < gos6.Length; i++) {
-			drawBlip(gos6[i], blipWater);
+		for(int i = 0; i < waterPlanes.Length; i++) {
+			drawBlip(waterPlanes[i], blipWater);
 		}
 		
 	}
@@ -320,18 +320,18 @@ public class RadarNew : MonoBehaviour {
 	{
 		
 		if(searchFlag){
-			gos7 = GameObject.FindGameObjectsWithTag(tagName);
-			for(int i = 0; i < gos7.Length; i++) {
-				index = gos7[i].name.IndexOf(removeString); 
-				gos7[i].name = (index < 0)  ? gos7[i].name : gos7[i].name.Remove(index, removeString.Length);
+			carrions = GameObject.FindGameObjectsWithTag(tagName);
+			for(int i = 0; i < carrions.Length; i++) {
+				index = carrions[i].name.IndexOf(removeString); 
+				carrions[i].name = (index < 0)  ? carrions[i].name : carrions[i].name.Remove(index, removeString.Length);
 			}	
 		}
 		
-		for(int i = 0; i < gos7.Length; i++) {
+		for(int i = 0; i < carrions.Length; i++) {
 			// Unity's null check skips carrion destroyed since the last scan, which the cached
 			// array still holds.
-			if (gos7[i]){
-				drawBlip(gos7[i], blipCarrion);	
+			if (carrions[i]){
+				drawBlip(carrions[i], blipCarrion);	
 			}
 		}
 	}
@@ -339,19 +339,19 @@ public class RadarNew : MonoBehaviour {
 	void DrawBlipHome()
 	{
 		if(searchFlag)
-			gos8 = GameObject.FindWithTag("Home");
-		drawBlip(gos8, blipHome);
+			home = GameObject.FindWithTag("Home");
+		drawBlip(home, blipHome);
 	}
 
 
 	void drawBlip(GameObject go, Texture aTexture) 
 	{
-		Vector3 targetPos = centerObject.position;
-		Vector3 targetPos2 = go.transform.position;
+		Vector3 centerPos = centerObject.position;
+		Vector3 targetPos = go.transform.position;
 
-		float distance = Vector3.Distance(targetPos, targetPos2);
-		float dx = targetPos.x - targetPos2.x;
-		float dz = targetPos.z - targetPos2.z;
+		float distance = Vector3.Distance(centerPos, targetPos);
+		float dx = centerPos.x - targetPos.x;
+		float dz = centerPos.z - targetPos.z;
 
 		float angle;
 		// The -270 and the heading subtraction turn the world offset so the player's facing points
