@@ -492,8 +492,8 @@ public class EventHandler : MonoBehaviour {
 		questMgr.updateQuest(2);
 		
 		if(pool){
-			Vector3 direction = new Vector3(pool.transform.position.x,pool.transform.position.y+0.3f,pool.transform.position.z);
-			GameObject splash = Instantiate(Resources.Load("Effects/WaterSurfaceSplash"),direction,Quaternion.identity) as GameObject;
+			Vector3 position = new Vector3(pool.transform.position.x,pool.transform.position.y+0.3f,pool.transform.position.z);
+			GameObject splash = Instantiate(Resources.Load("Effects/WaterSurfaceSplash"),position,Quaternion.identity) as GameObject;
 			Destroy(splash,4);
 		}
 

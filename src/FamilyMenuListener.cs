@@ -190,13 +190,13 @@ public class FamilyMenuListener : MonoBehaviour {
     void InitializeBars() {
         for (int i = 1; i <= UserPrefs.Family1Counter; i++)
         {
-            GameObject newAttackBar = family1BarPanel.transform.Find("Member1Bar_" + i.ToString()).gameObject;
-            newAttackBar.GetComponentInChildren<Image>().sprite = references.GetSprite("bar-fill");
+            GameObject newFamily1Bar = family1BarPanel.transform.Find("Member1Bar_" + i.ToString()).gameObject;
+            newFamily1Bar.GetComponentInChildren<Image>().sprite = references.GetSprite("bar-fill");
         }
         for (int i = 1; i <= UserPrefs.Family2Counter; i++)
         {
-            GameObject newEnergyBar = family2BarPanel.transform.Find("Member2Bar_" + i.ToString()).gameObject;
-            newEnergyBar.GetComponentInChildren<Image>().sprite = references.GetSprite("bar-fill");
+            GameObject newFamily2Bar = family2BarPanel.transform.Find("Member2Bar_" + i.ToString()).gameObject;
+            newFamily2Bar.GetComponentInChildren<Image>().sprite = references.GetSprite("bar-fill");
         }
     }
 

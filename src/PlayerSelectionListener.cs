@@ -236,28 +236,28 @@ public class PlayerSelectionListener : MonoBehaviour
 		// All bars are reset to disabled first so a previous character's fill does not remain.
 		for(int i = 1; i <= 10; i++) 
 		{
-			GameObject healthBar = (GameObject)attackBarPanel.transform.Find("WolfAttackbar_"+i.ToString()).gameObject;
-			healthBar.GetComponent<Image>().sprite = references.GetSprite("disable");
+			GameObject attackBar = attackBarPanel.transform.Find("WolfAttackbar_"+i.ToString()).gameObject;
+			attackBar.GetComponent<Image>().sprite = references.GetSprite("disable");
 			
 		}
 		
 		for(int i = 1; i <= 10; i++) 
 		{
-			GameObject healthBar = (GameObject)healthBarPanel.transform.Find("WolfHealthbar_"+i.ToString()).gameObject;
+			GameObject healthBar = healthBarPanel.transform.Find("WolfHealthbar_"+i.ToString()).gameObject;
 			healthBar.GetComponent<Image>().sprite = references.GetSprite("disable");
 		}
 
 		for(int i = 1; i <= Constants.wolfAttack[index]; i++) 
 		{
-			GameObject healthBar = (GameObject)attackBarPanel.transform.Find("WolfAttackbar_"+i.ToString()).gameObject;
-			healthBar.GetComponent<Image>().sprite = references.GetSprite("bar-filled");
+			GameObject attackBar = attackBarPanel.transform.Find("WolfAttackbar_"+i.ToString()).gameObject;
+			attackBar.GetComponent<Image>().sprite = references.GetSprite("bar-filled");
 			
 		}
 		
 		// Fills the first wolfHealth[index] bars; only bars 1 to 10 exist as objects.
 		for(int i = 1; i <= Constants.wolfHealth[index]; i++) 
 		{
-			GameObject healthBar = (GameObject)healthBarPanel.transform.Find("WolfHealthbar_"+i.ToString()).gameObject;
+			GameObject healthBar = healthBarPanel.transform.Find("WolfHealthbar_"+i.ToString()).gameObject;
 			healthBar.GetComponent<Image>().sprite = references.GetSprite("bar-filled");
 		}
 	}	

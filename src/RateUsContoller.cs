@@ -33,8 +33,8 @@ public class RateUsContoller : MonoBehaviour {
 		for (int  i=1 ; i<=buttonId ; i++){
 			
 			string tmpName="Image"+i;
-			GameObject filledStar = emptyStarsPanel.transform.FindChild(tmpName).gameObject;
-			filledStar.SetActive(false);
+			GameObject emptyStar = emptyStarsPanel.transform.FindChild(tmpName).gameObject;
+			emptyStar.SetActive(false);
 		}
 		// The store opens 0.5 s later, while the flag below is set at once.
 		Invoke ("RateUs", 0.5f);

@@ -144,7 +144,7 @@ public class SpawnManager : MonoBehaviour
 								indexValue=i;
 						}
 				}
-				GameObject closestEnemy=gos[indexValue];	
+				GameObject closestBurrow=gos[indexValue];	
 				// Random.Range with int arguments excludes the maximum, so this is 0 or 1.
 				int randomNumber=	Random.Range(0,2);
 				if(randomNumber==0)

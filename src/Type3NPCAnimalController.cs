@@ -459,9 +459,9 @@ public class Type3NPCAnimalController : MonoBehaviour
 			// Removing clone string from gameobject name
 			index = animalObject.name.IndexOf(removeString);
 			// Instantiate appends "(Clone)" to the name, so "Deer(Clone)" becomes "Deer".
-			string ratType = (index < 0)? animalObject.name : animalObject.name.Remove(index,removeString.Length);
+			string preyName = (index < 0)? animalObject.name : animalObject.name.Remove(index,removeString.Length);
 			// Delivering experience by animal type
-			if (ratType.Equals("Hare") && !expDelivered) {
+			if (preyName.Equals("Hare") && !expDelivered) {
 				// expDelivered makes the XP award happen once, even if later hits call death
 				// again.
 				expDelivered = true;
@@ -469,61 +469,61 @@ public class Type3NPCAnimalController : MonoBehaviour
 				toSpawnObject.animalID = 10; 
 				expManager.saveExp (8);
 				hud.SetExtraXP ("+"+ 8 + "XP");
-			} else if (ratType.Equals("Deer") && !expDelivered) {
+			} else if (preyName.Equals("Deer") && !expDelivered) {
 				expDelivered = true;
 				toSpawnObject = new PreyBO ();
 				toSpawnObject.animalID = 7;
 				expManager.saveExp (11);
 				hud.SetExtraXP ("+"+ 11 + "XP");
-			} else if (ratType.Equals("Fox") && !expDelivered) {
+			} else if (preyName.Equals("Fox") && !expDelivered) {
 				expDelivered = true;
 				toSpawnObject = new PreyBO ();
 				toSpawnObject.animalID = 5;
 				expManager.saveExp (14);
 				hud.SetExtraXP ("+"+ 14 + "XP");
-			} else if (ratType.Equals("Sheep") && !expDelivered) {
+			} else if (preyName.Equals("Sheep") && !expDelivered) {
 				expDelivered = true;
 				toSpawnObject = new PreyBO ();
 				toSpawnObject.animalID = 15;
 				expManager.saveExp (10);
 				hud.SetExtraXP ("+"+ 10 + "XP");
-			} else if (ratType.Equals("Goat") && !expDelivered) {
+			} else if (preyName.Equals("Goat") && !expDelivered) {
 				expDelivered = true;
 				toSpawnObject = new PreyBO ();
 				toSpawnObject.animalID = 14;
 				GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().saveExp (16);
 				hud.SetExtraXP ("+"+ 16 + "XP");
-			} else if (ratType.Equals("Stag") && !expDelivered) {
+			} else if (preyName.Equals("Stag") && !expDelivered) {
 				expDelivered = true;
 				toSpawnObject = new PreyBO ();
 				toSpawnObject.animalID = 13;
 				expManager.saveExp (20);
 				hud.SetExtraXP ("+"+ 20 + "XP");
-			} else if (ratType.Equals("Wolf") && !expDelivered) {
+			} else if (preyName.Equals("Wolf") && !expDelivered) {
 				expDelivered = true;
 				toSpawnObject = new PreyBO ();
 				toSpawnObject.animalID = 9;
 				expManager.saveExp (24);
 				hud.SetExtraXP ("+"+ 24 + "XP");
-			} else if (ratType.Equals("Buffalo") && !expDelivered) {
+			} else if (preyName.Equals("Buffalo") && !expDelivered) {
 				expDelivered = true;
 				toSpawnObject = new PreyBO ();
 				toSpawnObject.animalID = 4;
 				expManager.saveExp (22);
 				hud.SetExtraXP ("+"+ 22 + "XP");
-			} else if (ratType.Equals("Lion") && !expDelivered) {
+			} else if (preyName.Equals("Lion") && !expDelivered) {
 				expDelivered = true;
 				toSpawnObject = new PreyBO ();
 				toSpawnObject.animalID = 0;
 				expManager.saveExp (35);
 				hud.SetExtraXP ("+"+ 35 + "XP");
-			} else if (ratType.Equals("Zebra") && !expDelivered) {
+			} else if (preyName.Equals("Zebra") && !expDelivered) {
 				expDelivered = true; 
 				toSpawnObject = new PreyBO ();
 				toSpawnObject.animalID = 3;
 				expManager.saveExp (17);
 				hud.SetExtraXP ("+"+ 17 + "XP");
-			} else if (ratType.Equals("Bear") && !expDelivered) {
+			} else if (preyName.Equals("Bear") && !expDelivered) {
 				expDelivered = true;
 				toSpawnObject = new PreyBO ();
 				toSpawnObject.animalID = 2;
@@ -564,8 +564,8 @@ public class Type3NPCAnimalController : MonoBehaviour
 		hasPlayedSound = true;
 		string removeCloneString = "(Clone)";
 		int index = gameObjectName.IndexOf (removeCloneString);
-		string ratType = (index < 0)? gameObjectName : gameObjectName.Remove(index,removeCloneString.Length);
-		switch (ratType) {
+		string preyName = (index < 0)? gameObjectName : gameObjectName.Remove(index,removeCloneString.Length);
+		switch (preyName) {
 		case "Deer": SingeltonBase<SoundManager>.Instance.PlayPreySound (6); break;
 		case "Stag": SingeltonBase<SoundManager>.Instance.PlayPreySound (14); break;
 		case "Goat": SingeltonBase<SoundManager>.Instance.PlayPreySound (15); break;
