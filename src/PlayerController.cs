@@ -442,8 +442,7 @@ public class PlayerController : MonoBehaviour {
 			// destroyed. ID 0 is attack and ID 1 is stealth.
 			GameObject.FindWithTag("Manager").GetComponent<SpawnManager>().savePowerUpTransform(powerUp);
 
-			GameObject destroyPowerUpObject = other.gameObject;
-			Destroy (destroyPowerUpObject);
+			Destroy (other.gameObject);
 
 			// Only one unlock popup exists at a time. If one is already showing, this pickup shows
 			// no text.
@@ -476,8 +475,7 @@ public class PlayerController : MonoBehaviour {
 
 			Instantiate(Resources.Load("Effects/StealthEffect3"),other.transform.position,Quaternion.identity);
 
-			GameObject destroyPowerUpObject = other.gameObject;
-			Destroy (destroyPowerUpObject);
+			Destroy (other.gameObject);
 
 			if (GameObject.FindWithTag ("LevelAnimalUnlock") == null) {
 
@@ -598,8 +596,7 @@ public class PlayerController : MonoBehaviour {
 		if(!isdead && !isBusy){
 			playerAnimationController.hitAnimation();
 			isBusy = true;
-			float hitTime =0.7f;
-			Invoke("setFree",hitTime);
+			Invoke("setFree",0.7f);
 		}
 	}
 	
@@ -609,8 +606,7 @@ public class PlayerController : MonoBehaviour {
 			isBusy = true;
 			isDrink = true;
 			playerAnimationController.eatAnimation();
-			float hitTime =0.7f;
-			Invoke("setFree",hitTime);
+			Invoke("setFree",0.7f);
 		}
 		
 	}
@@ -669,10 +665,9 @@ public class PlayerController : MonoBehaviour {
 				isAttack = true;
 				Variables.isAttackCage = true;
 				playerAnimationController.attackAnimation();
-				float hitTime =0.75f;
 				// The attack lock lasts 0.75 seconds and the charged attack lock lasts 2.75
 				// seconds. setFree clears every action flag at once.
-				Invoke("setFree",hitTime);
+				Invoke("setFree",0.75f);
 			}
 		
 	}
@@ -682,8 +677,7 @@ public class PlayerController : MonoBehaviour {
 			isBusy = true;
 			isAttack = true;
 			playerAnimationController.chargedAttackAnimation();
-			float hitTime=2.75f;
-			Invoke("setFree",hitTime);
+			Invoke("setFree",2.75f);
 		}
 	}
 	//Charge Attack Effect
@@ -799,10 +793,9 @@ public class PlayerController : MonoBehaviour {
 	public void GrabAnimal(GameObject animal){
 
 		isGrab = true;
-		float hitTime =2.5f;
 		// The grab locks movement for 2.5 seconds. The body is released from the jaw at 2.0
 		// seconds, before that lock ends.
-		Invoke("SetFreeGrab",hitTime);
+		Invoke("SetFreeGrab",2.5f);
 		playerAnimationController.ButtingHeadAnimation();
 		//attachto mouth -- hit the object
 		eatObject = animal;

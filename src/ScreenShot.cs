@@ -16,7 +16,7 @@ public class ScreenShot : MonoBehaviour {
 		// Waiting for the end of the frame lets ReadPixels read the finished frame.
 		yield return new WaitForEndOfFrame();
 		// RGB24 drops alpha, so the PNG is opaque.
-		Texture2D texture = new Texture2D((int)Screen.width, (int)Screen.height, TextureFormat.RGB24, false);
+		Texture2D texture = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
 		texture.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
 		texture.Apply();
 		yield return 0;
