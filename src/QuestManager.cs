@@ -11,7 +11,7 @@ public class QuestManager : MonoBehaviour {
 	/// One prey list per quest index; twenty entries, so currentQuest must stay within 0..19
 	/// whenever it indexes this array.
 	/// </summary>
-	public List<int>[] questInfo = new List<int>[20];
+	public List<int>[] questInfo = new List<int>[Constants.totalQuests];
 	private List<int> selectedQuest;
 	public GameObject originalWolfCage;
 	public GameObject bigWolfCage;
@@ -211,7 +211,7 @@ public class QuestManager : MonoBehaviour {
 
 			// After the last quest the chain wraps to 0 and counts one more iteration, before
 			// anything indexes questInfo with 20.
-			if (ExperienceManager.currentQuest >= 20){
+			if (ExperienceManager.currentQuest >= Constants.totalQuests){
 				resetGameQuests();
 			} 
 
