@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-// The gameplay prefabs (Resources paths of GAPS §6), reduced to the objects and components the scripts read; art is blank.
+// The gameplay prefabs (by their Resources paths), reduced to the objects and components the scripts read; art is blank.
 public static class GameplayPrefabs
 {
 	// Species of the scene's prey and predators: name (as QuestsCode, RadarNew and AttributeManager read it) and controller type.

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-// The gameplay scene "env_t-rex_02", reduced to the objects the scripts look up by tag or name (GAPS §6) and the project's
+// The gameplay scene "env_t-rex_02", reduced to the objects the scripts look up by tag or name and the project's
 // components on them; art is blank. The prefabs it uses are in GameplayPrefabs.
 public static class GameplayScene
 {

@@ -5,7 +5,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
-// Unity's part of a session: loads the menu scene, then runs the player's commands (DESIGN.md "The start").
+// Unity's part of a session: loads the menu scene, then runs the player's commands.
 public static class Host
 {
 	static bool registered;

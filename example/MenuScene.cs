@@ -75,7 +75,7 @@ public static class MenuScene
 		GameObject cam = Build.Make("Main Camera", "MainCamera", null, typeof(Camera), typeof(LionSelectionCamera));
 		cam.transform.position = new Vector3(0f, 1f, -10f);
 
-		// The UI sprites the listeners ask for by name (GAPS §6), blank.
+		// The UI sprites the listeners ask for by name, blank.
 		ReferenceScript referrer = Build.Make("Referrer", "Referrer", null, typeof(QuestsCode)).AddComponent<ReferenceScript>();
 		referrer.sprites = Array.ConvertAll(spriteNames.Concat(Constants.wolfName).ToArray(), n => new Sprite { name = n });
 

@@ -5,8 +5,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// J24–J28: power-ups, stealth and the buy-more-stealth menu, the cage, companions and the support shop, respawn.
-public class ExtrasJobsTests
+// Power-ups, stealth and the buy-more-stealth menu, the cage, companions and the support shop, respawn.
+public class ExtrasTests
 {
 	// A saved game: prefs set as an earlier session left them, then the program started again on them.
 	static void SavedGame(Action set)
@@ -86,7 +86,7 @@ public class ExtrasJobsTests
 	}
 
 	[Fact]
-	public void J24_PowerUpsGiveTheBuffOrAStealthChargeWithAMessageAndComeBackWhereTheyWere()
+	public void PowerUpsGiveTheBuffOrAStealthChargeWithAMessageAndComeBackWhereTheyWere()
 	{
 		Play.NewGame();
 		Enter();
@@ -144,7 +144,7 @@ public class ExtrasJobsTests
 	}
 
 	[Fact]
-	public void J25_StealthUsesAChargeAndHidesThePlayerThenNoChargesOpenTheBuyMoreStealthMenu()
+	public void StealthUsesAChargeAndHidesThePlayerThenNoChargesOpenTheBuyMoreStealthMenu()
 	{
 		Play.NewGame();
 		Enter();
@@ -201,7 +201,7 @@ public class ExtrasJobsTests
 	}
 
 	[Fact]
-	public void J26_TheThirdHitBreaksTheCageAndFreesTheTrappedTigerForCoinsAndXP()
+	public void TheThirdHitBreaksTheCageAndFreesTheTrappedTigerForCoinsAndXP()
 	{
 		Play.NewGame();
 		Enter();
@@ -248,7 +248,7 @@ public class ExtrasJobsTests
 	}
 
 	[Fact]
-	public void J27_TheSupportShopOffersCompanionsAndUnlockedOnesFollowRunAndHurtThePlayersTarget()
+	public void TheSupportShopOffersCompanionsAndUnlockedOnesFollowRunAndHurtThePlayersTarget()
 	{
 		// None unlocked: the shop's offer panel shows (its button blinks) while the player is at the shop.
 		Play.NewGame();
@@ -300,7 +300,7 @@ public class ExtrasJobsTests
 	}
 
 	[Fact]
-	public void J28_EatenPreyComeBackWhereTheyWere60sLaterInTheOrderTheyWereEaten()
+	public void EatenPreyComeBackWhereTheyWere60sLaterInTheOrderTheyWereEaten()
 	{
 		Play.NewGame();
 		Enter();

@@ -6,15 +6,15 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// J11–J16 (enter gameplay, move, attack, charge attack, animals, player death) and the rules they rest on.
-public class HuntingJobsTests
+// Enter gameplay, move, attack, charge attack, animals, player death, and the rules they rest on.
+public class HuntingTests
 {
 	static readonly CultureInfo inv = CultureInfo.InvariantCulture;
 
 	static GameObject Player { get { return GameObject.FindWithTag("Player"); } }
 	static Animator PlayerAnim { get { return Player.GetComponent<Animator>(); } }
 
-	/// <summary>Main menu → gameplay; at level 0 the tutorial's pause is resumed (the tutorial is J30's).</summary>
+	/// <summary>Main menu → gameplay; at level 0 the tutorial's pause is resumed.</summary>
 	static void Enter()
 	{
 		Play.EnterGameplay();
@@ -60,7 +60,7 @@ public class HuntingJobsTests
 	}
 
 	[Fact]
-	public void J11_EnteringGameplayShowsThePlayerHudQuestCompassAndRadar()
+	public void EnteringGameplayShowsThePlayerHudQuestCompassAndRadar()
 	{
 		Play.NewGame();
 		Enter();
@@ -111,7 +111,7 @@ public class HuntingJobsTests
 	}
 
 	[Fact]
-	public void J12_TheJoystickMovesAndTurnsThePlayerInAndOutOfStealthWithCompanionsAndRainFollowing()
+	public void TheJoystickMovesAndTurnsThePlayerInAndOutOfStealthWithCompanionsAndRainFollowing()
 	{
 		Play.NewGame();
 		// The family pack (paid here) unlocks both companions.
@@ -152,7 +152,7 @@ public class HuntingJobsTests
 	}
 
 	[Fact]
-	public void J13_HoldingAttackClawsAnimalsToDeathForCoinsXpAndTheQuest()
+	public void HoldingAttackClawsAnimalsToDeathForCoinsXpAndTheQuest()
 	{
 		Play.NewGame();
 		Enter();
@@ -188,7 +188,7 @@ public class HuntingJobsTests
 	}
 
 	[Fact]
-	public void J14_AChargeAttackKillsTheAnimalsAroundThenTheBarRefillsSlowly()
+	public void AChargeAttackKillsTheAnimalsAroundThenTheBarRefillsSlowly()
 	{
 		Play.NewGame();
 		Enter();
@@ -216,7 +216,7 @@ public class HuntingJobsTests
 	}
 
 	[Fact]
-	public void J15_AnimalsChaseOrFleeAndTheirBitesHurtAndMakeThePlayerFlinch()
+	public void AnimalsChaseOrFleeAndTheirBitesHurtAndMakeThePlayerFlinch()
 	{
 		Play.NewGame();
 		Enter();
@@ -255,7 +255,7 @@ public class HuntingJobsTests
 	}
 
 	[Fact]
-	public void J16_AtZeroHealthThePlayerDiesOnceAndTheLevelRestartsFourSecondsLater()
+	public void AtZeroHealthThePlayerDiesOnceAndTheLevelRestartsFourSecondsLater()
 	{
 		Play.NewGame();
 		Enter();

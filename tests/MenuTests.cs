@@ -3,8 +3,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J1–J10 (JOBS.md): the menus, purchases, rate prompt, popups and sound, driven through the start's commands.
-public class MenuJobsTests
+// The menus, purchases, rate prompt, popups and sound, driven through the start's commands.
+public class MenuTests
 {
 	// Product ids by their last part.
 	const string Pack = "coins";
@@ -43,7 +43,7 @@ public class MenuJobsTests
 	}
 
 	[Fact]
-	public void J1_LaunchLoadsThePrefsShowsTheMainMenuAndAnAd()
+	public void LaunchLoadsThePrefsShowsTheMainMenuAndAnAd()
 	{
 		Launch(() => { UserPrefs.totalCoins = 1234; UserPrefs.vehicleUnlockArray[1] = true; UserPrefs.isMusic = false; });
 		string state = Play.Run("state");
@@ -67,7 +67,7 @@ public class MenuJobsTests
 	}
 
 	[Fact]
-	public void J2_MainMenuButtonsAndTheTweetDialogue()
+	public void MainMenuButtonsAndTheTweetDialogue()
 	{
 		Launch();
 		Assert.Contains("state=STORE previous=MAINMENU", Play.Run("send btn_Store OnClick btn_Store", "state"));
@@ -99,7 +99,7 @@ public class MenuJobsTests
 	}
 
 	[Fact]
-	public void J3_PlayerSelectionShowsStatsUnlocksAndPlays()
+	public void PlayerSelectionShowsStatsUnlocksAndPlays()
 	{
 		Launch(() => UserPrefs.totalCoins = 6000);
 		Play.Run("send btn_Play OnClick btn_Play", "wait 0.2");
@@ -142,7 +142,7 @@ public class MenuJobsTests
 	}
 
 	[Fact]
-	public void J4_EvolveMenuUpgradesUntilTheCoinsRunOut()
+	public void EvolveMenuUpgradesUntilTheCoinsRunOut()
 	{
 		Launch(() => { UserPrefs.totalCoins = 900; UserPrefs.HealthBarCounter = 3; });
 		Play.Run("send btn_Evolve OnClick btn_Evolve");
@@ -174,7 +174,7 @@ public class MenuJobsTests
 	}
 
 	[Fact]
-	public void J5_FamilyMenuUnlocksAndUpgradesMemberTwo()
+	public void FamilyMenuUnlocksAndUpgradesMemberTwo()
 	{
 		Launch(() => UserPrefs.totalCoins = 6000);
 		Play.Run("send btn_Family OnClick btn_Family");
@@ -212,7 +212,7 @@ public class MenuJobsTests
 	}
 
 	[Fact]
-	public void J6_StoreOffersThePacksUnpaidAndGoesBack()
+	public void StoreOffersThePacksUnpaidAndGoesBack()
 	{
 		Launch(() => UserPrefs.totalCoins = 300);
 		Play.Run("send btn_Store OnClick btn_Store");
@@ -236,7 +236,7 @@ public class MenuJobsTests
 	}
 
 	[Fact]
-	public void J7_PaidFamilyPackUnlocksBothMembersAndLeavesTheFamilyMenu()
+	public void PaidFamilyPackUnlocksBothMembersAndLeavesTheFamilyMenu()
 	{
 		Launch();
 		Billing.AnswerPaidForTest(true);
@@ -272,7 +272,7 @@ public class MenuJobsTests
 	}
 
 	[Fact]
-	public void J8_RatePromptStarsOpenTheStorePage()
+	public void RatePromptStarsOpenTheStorePage()
 	{
 		// The prompt's own stars (RateUsContoller): 4 filled, the empty ones hidden, then the store page.
 		Launch();
@@ -315,7 +315,7 @@ public class MenuJobsTests
 	}
 
 	[Fact]
-	public void J9_PopupsShowAndClose()
+	public void PopupsShowAndClose()
 	{
 		Launch();
 		Play.Run("send GameManager ChangeState THANKYOU");
@@ -359,7 +359,7 @@ public class MenuJobsTests
 	}
 
 	[Fact]
-	public void J10_SoundFollowsTheSettingsAndMusicDucksWhileRunning()
+	public void SoundFollowsTheSettingsAndMusicDucksWhileRunning()
 	{
 		// Music off, sound on: the tweet dialogue's cancel unmutes the sound only.
 		Launch(() => UserPrefs.isMusic = false);

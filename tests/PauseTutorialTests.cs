@@ -5,8 +5,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J29–J32 (JOBS.md): the pause and its exit dialog, the tutorial and the challenge popup, the screenshot, effects and small parts.
-public class PauseTutorialJobsTests
+// The pause and its exit dialog, the tutorial and the challenge popup, the screenshot, effects and small parts.
+public class PauseTutorialTests
 {
 	static string Run(params string[] commands)
 	{
@@ -63,7 +63,7 @@ public class PauseTutorialJobsTests
 	}
 
 	[Fact]
-	public void J29_PauseOpensTheExitDialog_ResumeRestartAndHome()
+	public void PauseOpensTheExitDialog_ResumeRestartAndHome()
 	{
 		SavedGameplay();
 		Run("send Manager OnResetClick");
@@ -131,7 +131,7 @@ public class PauseTutorialJobsTests
 	}
 
 	[Fact]
-	public void J30_TutorialJoystickStepThenAttackStep_ThenTheQuestCallout()
+	public void TutorialJoystickStepThenAttackStep_ThenTheQuestCallout()
 	{
 		Play.NewGame();
 		Play.EnterGameplay();
@@ -219,7 +219,7 @@ public class PauseTutorialJobsTests
 	}
 
 	[Fact]
-	public void J31_KeyKWritesAScreenshotPngThatOpens()
+	public void KeyKWritesAScreenshotPngThatOpens()
 	{
 		Gameplay();
 		string folder = Path.Combine(Play.DataPath, "Desktop");
@@ -252,7 +252,7 @@ public class PauseTutorialJobsTests
 	}
 
 	[Fact]
-	public void J32_EffectsRemoveThemselvesAndFollowThePlayer()
+	public void EffectsRemoveThemselvesAndFollowThePlayer()
 	{
 		Gameplay();
 		// A claw hit leaves a blood splat for 0.6 s.
@@ -299,7 +299,7 @@ public class PauseTutorialJobsTests
 	}
 
 	[Fact]
-	public void J32_SmallParts()
+	public void SmallParts()
 	{
 		Play.NewGame();
 		// The menu tigers' clip events play their sounds.

@@ -3,8 +3,8 @@ using UnityEngine;
 using Xunit;
 using Prefs = PreviewLabs.PlayerPrefs;
 
-// J17–J23: eat, drink, dig, sleep, hunger and health, experience, quests; then the rules they rest on.
-public class SurvivalJobsTests
+// Eat, drink, dig, sleep, hunger and health, experience, quests; then the rules they rest on.
+public class SurvivalTests
 {
 	// ExperienceManager's table: experience needed from level n to n+1.
 	static readonly int[] Needed = { 10, 32, 64, 105, 154, 210, 273, 342, 418, 501, 589, 683, 783, 888, 998, 1114, 1235, 1361, 1492, 1628 };
@@ -74,7 +74,7 @@ public class SurvivalJobsTests
 	}
 
 	[Fact]
-	public void J17_EatingAPreyCarrionAndHoneycombRefillsHungerAndPays()
+	public void EatingAPreyCarrionAndHoneycombRefillsHungerAndPays()
 	{
 		SavedGameplay(2, 0, 7);
 		Claw("Deer", 2);
@@ -113,7 +113,7 @@ public class SurvivalJobsTests
 	}
 
 	[Fact]
-	public void J18_DrinkingAtWaterSplashesAndCongratulatesOrQueuesBehindTheQuestDescription()
+	public void DrinkingAtWaterSplashesAndCongratulatesOrQueuesBehindTheQuestDescription()
 	{
 		NewGameplay();
 		Assert.Contains("group-alpha=0", Show("DrinkButtonPanel"));
@@ -134,7 +134,7 @@ public class SurvivalJobsTests
 	}
 
 	[Fact]
-	public void J19_DiggingSplashesEveryWaterPlaneUntilReleased()
+	public void DiggingSplashesEveryWaterPlaneUntilReleased()
 	{
 		NewGameplay();
 		int planes = GameObject.FindGameObjectsWithTag("WaterPlaneMesh").Length;
@@ -148,7 +148,7 @@ public class SurvivalJobsTests
 	}
 
 	[Fact]
-	public void J20_SleepingRestoresHealthAndSwitchesDayAndNight()
+	public void SleepingRestoresHealthAndSwitchesDayAndNight()
 	{
 		SavedGameplay(1, 0, 1, 3, 10);
 		Play.Run("wait 9", "move TRex(Clone) -30 0 -30", "wait 0.1");
@@ -166,7 +166,6 @@ public class SurvivalJobsTests
 		Assert.Equal(bitten, Fill("HealthBar"), 3);
 		Play.Run("wait 1.5");
 		Assert.Equal(1f, Fill("HealthBar"));
-		// Full is the same full as before the bites: one bite takes a third of what the three took.
 		// Full is the full the health upgrades give, as before the bites: the same bites take the bar to the same place.
 		for (int i = 0; i < 3; i++)
 			Play.Run("move Bear -30 0 -27", "send Bear deliverAttackType1", "wait 0.4");
@@ -182,7 +181,7 @@ public class SurvivalJobsTests
 	}
 
 	[Fact]
-	public void J21_HungerDrainsAndLowHealthWarns()
+	public void HungerDrainsAndLowHealthWarns()
 	{
 		SavedGameplay(1, 0, 1, 3);
 		Play.Run("wait 10");
@@ -205,7 +204,7 @@ public class SurvivalJobsTests
 	}
 
 	[Fact]
-	public void J22_AKillGivesExperienceLevelUpsFullHealthAndIsKeptOnRestart()
+	public void AKillGivesExperienceLevelUpsFullHealthAndIsKeptOnRestart()
 	{
 		SavedGameplay(0, 0, 0, 3);
 		for (int i = 0; i < 3; i++)
@@ -230,7 +229,7 @@ public class SurvivalJobsTests
 	}
 
 	[Fact]
-	public void J23_QuestsCompleteRewardAndAdvanceAndAreKeptOnRestart()
+	public void QuestsCompleteRewardAndAdvanceAndAreKeptOnRestart()
 	{
 		NewGameplay();
 		Assert.Contains("text=\"Quest: 1 / 20\"", Show("lbl_questNumber"));
